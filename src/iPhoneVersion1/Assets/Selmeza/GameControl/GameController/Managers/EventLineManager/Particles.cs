@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Particles
+{
+	public GameObject holder;
+	public PAParticleField particleField;
+	public Vector2 defaultParticleSize;
+	public float defaultParticleSpeed;
+	public bool active;
+	public GameObject target;
+	public TimelineEventType type;
+}

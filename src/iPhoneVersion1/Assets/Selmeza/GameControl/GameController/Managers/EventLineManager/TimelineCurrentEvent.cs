@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TimelineCurrentEvent   
+{
+	public CurrentEventType type;
+}
