@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Edelweiss.Coroutine;
+using PA.ParticleField.Samples;
 using UnityEngine;
 
 public sealed class AppController : MonoBehaviour {

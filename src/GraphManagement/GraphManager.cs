@@ -409,7 +409,7 @@ public class GraphManager
 
 	public string PointsToTimeLeft()
 	{
-		return MathsTools.ConstrainInt(_dataPoints[_currentPointIndex].daysRemain+1, 0, 100).ToString();
+		return Tools.ConstrainInt(_dataPoints[_currentPointIndex].daysRemain+1, 0, 100).ToString();
 	}
 
 	public bool closeCountdownActive

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SafeCoroutine;
 
 public class HUDUI : UIBase
 {
@@ -355,7 +354,7 @@ public class HUDUI : UIBase
 
 			AnimationHandler.SetTextAlpha(_miniFeedbackText, 0.0f);
 
-			string startString = FormatTools.NumberPrefx(parameters.profit) + "$";
+			string startString = Tools.NumberPrefx(parameters.profit) + "$";
 
 			if (parameters.profit > 0)
 			{

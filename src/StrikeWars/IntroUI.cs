@@ -1,5 +1,4 @@
 using System;
-using SafeCoroutine;
 using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;

@@ -60,7 +60,7 @@ public class CustomRoughEase
       }
       if (_randomize)
       {
-        float ran = Tools.RandomFloat() * variance - variance * .5f;
+        float ran = Tools.RandomFloat(0f, 1f) * variance - variance * .5f;
         y += ran;
       }
       else if (_pnt % 2 != 0)

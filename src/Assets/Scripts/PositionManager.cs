@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using DG.Tweening;
-using SafeCoroutine;
 
 public class PositionManager
 {
@@ -358,13 +356,13 @@ public class PositionManager
 	void IncreaseBonusIntervalIndex()
 	{
 		_bonusUpdateIntervalIndex++;
-		_bonusUpdateIntervalIndex = MathsTools.ConstrainInt(_bonusUpdateIntervalIndex, 0, _bonusUpdateIntervalRanges.Count - 1);
+		_bonusUpdateIntervalIndex = Tools.ConstrainInt(_bonusUpdateIntervalIndex, 0, _bonusUpdateIntervalRanges.Count - 1);
 	}
 
 	void IncreaseHighProfitIndex()
 	{
 		_highProfitIndex++;
-		_highProfitIndex = MathsTools.ConstrainInt(_highProfitIndex, 0, _highProfitRanges.Count - 1);
+		_highProfitIndex = Tools.ConstrainInt(_highProfitIndex, 0, _highProfitRanges.Count - 1);
 	}
 
 	void TestIfHighLossTrade()

@@ -386,7 +386,7 @@ public class TimelinePlotter
         float amount = MathsTools.RandomFloat(0.26f, 0.38f, true);
         _volatility += amount * dir;
 
-        _volatility = MathsTools.ConstrainFloat(_volatility, 0f, 1f);
+        _volatility = Tools.ConstrainFloat(_volatility, 0f, 1f);
     }
 
     void SetupNextBlock()
@@ -595,7 +595,7 @@ public class TimelinePlotter
     public void StartMacroBlock()
     {
         _volatility += _macroEventData.vol_effect / 7f;
-        MathsTools.ConstrainFloat(_volatility, 0f, 1f);
+        Tools.ConstrainFloat(_volatility, 0f, 1f);
 
         int impactDays = 3;
         if(_macroEventData.impact == "Medium")
@@ -615,7 +615,7 @@ public class TimelinePlotter
     public void StartFlowBlock()
     {
         _volatility += _flowEventData.volatility_effect / 7f;
-        MathsTools.ConstrainFloat(_volatility, 0f, 1f);
+        Tools.ConstrainFloat(_volatility, 0f, 1f);
 
         SetMacroFlowPricing(_flowEventData.price_effect, _flowEventData.impact_duration, TimelineEventType.FLOW);
 
@@ -660,7 +660,7 @@ public class TimelinePlotter
         _timelineEventDuration = MathsTools.RandomInt(minPoints, maxPoints);
 
         int peakIndex = (int)Mathf.Round((float)_timelineEventDuration * (float)duration_percent);
-        peakIndex = MathsTools.ConstrainInt(peakIndex, 0, _timelineEventDuration);
+        peakIndex = Tools.ConstrainInt(peakIndex, 0, _timelineEventDuration);
 
         float targetMedPrice = _price + ScalePriceMovementWithVol(drift * _price);
         int targetIndex = peakIndex;

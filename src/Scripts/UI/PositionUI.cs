@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SafeCoroutine;
 using System.Collections.Generic;
 
-using static ConstantsFunctions;
 
 public class PositionUI : UIBase {
     // ================================================================================================================

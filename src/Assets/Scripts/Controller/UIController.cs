@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SafeCoroutine;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Selsavel;
 
 public class GraphLight : ObjectBase {
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Selsavel;
 
 public class TrackingData {
     public string type;

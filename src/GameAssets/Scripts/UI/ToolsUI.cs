@@ -251,7 +251,7 @@ public class ToolsUI : UIBase
         demandOil.SetActive(false);
         demandGas.SetActive(false);
 
-        if (GameController.instance.activeCommodity.data.type == COMMODITY_TYPE.Oil)
+        if (GameController.instance.activeCommodity.data.type == CommodityType.OIL)
         {
             priceOil.SetActive(true);
             flowOil.SetActive(true);

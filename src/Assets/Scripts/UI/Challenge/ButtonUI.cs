@@ -29,14 +29,14 @@ public class ButtonUI : MonoBehaviour {
 		AnimationHandler.SetYScale(_shape.transform, 0.4f);
 	}
 
-	public void Show (float delay) {
+	public void Show (float delay = 0) {
 		AnimationHandler.ScaleX(_shape.transform, 1, 0.4f, delay, iTween.EaseType.easeOutQuart);
 		AnimationHandler.ScaleY(_shape.transform, 1, 0.4f, delay, iTween.EaseType.easeOutQuart);
 		AnimationHandler.FadeImage(_shape, 1, 0.4f, delay);
 		AnimationHandler.FadeText(_text, 1, 0.3f, delay + 0.2f);
 	}
 
-	public void Hide (float delay) {
+	public void Hide (float delay = 0) {
 		iTween.Stop(gameObject);
 		AnimationHandler.ScaleX(_shape.transform, 0, 0.3f, delay, iTween.EaseType.easeOutQuart);
 		AnimationHandler.ScaleY(_shape.transform, 0, 0.3f, delay, iTween.EaseType.easeOutQuart);

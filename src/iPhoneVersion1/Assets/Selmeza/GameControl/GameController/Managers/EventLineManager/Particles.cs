@@ -1,4 +1,5 @@
 using UnityEngine;
+using PA.ParticleField.Samples;
 
 public class Particles
 {

@@ -1,0 +1,33 @@
+public enum PositionType
+{
+    UP,
+    DOWN,
+    LONG
+}
+
+public enum PriceDirectionType
+{
+    UP,
+    DOWN
+}
+
+public enum ProfitLossType
+{
+    NONE,
+    PROFIT,
+    LOSS,
+    GAIN
+}
+
+public enum PowerTradeType
+{
+    NONE,
+    BONUS,
+    PERCENTAGE
+}
+
+public enum CommodityType
+{
+    OIL,
+    LNG
+}

@@ -1,0 +1,8 @@
+public enum SwipeDirection
+{
+    NULL,
+    UP,
+    DOWN,
+    LEFT,
+    RIGHT
+}
