@@ -19,7 +19,8 @@ public static class Program
         }
     }
 
-    // The scene: AppController first (it starts the game's handlers), then the screens' canvas.
+    // The scene: AppController first (it starts the game's handlers), the objects found by name, then the
+    // screens' canvas.
     public static AppController BuildScene(Action<AppController> inspector = null)
     {
         EngineLoop.Reset();
@@ -27,6 +28,20 @@ public static class Program
         app.SetActive(false);
         AppController controller = app.AddComponent<AppController>();
         inspector?.Invoke(controller);
+
+        app.SetActive(true);
+        new GameObject("AudioController").AddComponent<AudioController>();
+        new GameObject("GameDataManager").AddComponent<GameDataManager>();
+        new GameObject("IntroManager").AddComponent<IntroManager>();
+        new GameObject("ResultsManager").AddComponent<ResultsManager>();
+        new GameObject("TutorialManager").AddComponent<TutorialManager>();
+        new GameObject("TrackingManager").AddComponent<TrackingManager>();
+        new GameObject("SupplyDemandOverlayBlock1").AddComponent<SupplyDemandBlock>();
+        new GameObject("SupplyDemandOverlayBlock2").AddComponent<SupplyDemandBlock>();
+        new GameObject("PriceForecastingOverlayBlock").AddComponent<SupplyDemandBlock>();
+        new GameObject("FlowOverlayBlock").AddComponent<SupplyDemandBlock>();
+        new GameObject("MacroOverlayBlock").AddComponent<SupplyDemandBlock>();
+        new GameObject("TimelineEventLine").AddComponent<TimelineEventLine>();
 
         GameObject canvas = new GameObject(UIData.uiCanvasName);
         canvas.SetActive(false);
@@ -40,9 +55,6 @@ public static class Program
         GameObject playButton = canvas.transform.Find("Home/button-play").gameObject;
         Tools.AddClickListener(playButton, eventData => home.ButtonPress(playButton));
         canvas.AddComponent<UIController>();
-
-        new GameObject("AudioController").AddComponent<AudioController>();
-        app.SetActive(true);
         canvas.SetActive(true);
         return controller;
     }
@@ -57,10 +69,15 @@ public static class Program
     // One typed command; false when it is quit.
     public static bool Command(string line)
     {
-        string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        // A path may hold spaces ("button (rise)"): only type's path ends at a space.
+        string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0)
         {
             return true;
+        }
+        if (parts[0] == "type" && parts.Length > 1)
+        {
+            parts = ("type " + parts[1]).Split(new[] { ' ' }, 3);
         }
         switch (parts[0])
         {

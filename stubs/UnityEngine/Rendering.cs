@@ -181,11 +181,6 @@ namespace UnityEngine
             System.Array.Copy(positions, __positions, System.Math.Min(positions.Length, __positions.Length));
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return __positions[index];
-        }
-
         internal override void ResetCopy()
         {
             base.ResetCopy();

@@ -193,6 +193,11 @@ namespace UnityEngine
             {
                 return;
             }
+            if (info.Type.IsClass && info.Type.GetConstructor(Type.EmptyTypes) == null)
+            {
+                Type type = info.Type;
+                info.CreateObject = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            }
             for (int i = info.Properties.Count - 1; i >= 0; i--)
             {
                 if (!(info.Properties[i].AttributeProvider is FieldInfo))

@@ -2,7 +2,7 @@ public enum PositionType
 {
     UP,
     DOWN,
-    LONG
+    LONG = UP
 }
 
 public enum PriceDirectionType

@@ -20,7 +20,7 @@ public enum TimelineBlockType
 public enum LineEventType
 {
     NONE,
-    NORMAL,
+    NORMAL = NONE,
     MARKET_OPEN,
     OPENING_RESULTS,
     LAST_DAYS,

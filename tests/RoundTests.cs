@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 4's jobs, from the start as a new user plays them, offline.
+public class RoundTests
+{
+    private static string HudText(string name)
+    {
+        return Program.Find("Canvas-Screen/HUD/" + name).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void OfflineStartSyncsFromItsOwnDataAndShowsHome()
+    {
+        AppController app = GameScene.Start();
+
+        Assert.Equal(AppState.HOME, app.currentAppState);
+        string home = GameScene.Show("Home");
+        Assert.Contains(GameScene.Setting("HOME_COPY_1"), home);
+        Assert.Contains(GameScene.Setting("HOME_COPY_2"), home);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void PlayOpensSelectionAndOilRunsTheIntroAndToolsIntoTheMarket()
+    {
+        AppController app = GameScene.Start();
+
+        GameScene.Click("Home/button-play", 2f);
+        Assert.Equal(AppState.SELECTION_MENU, app.currentAppState);
+        Assert.Contains("oilButton", GameScene.Show("Selection"));
+        GameScene.Click("Selection/oilButton", 2f);
+
+        Assert.Equal(CommodityType.OIL, GameController.instance.activeCommodity.data.type);
+        Assert.Equal(AppState.INTRO_TITLE, app.currentAppState);
+        Assert.True(GameScene.WaitFor(() => GameScene.Show("Tools").Contains(GameScene.Setting("INTRO_2_TITLE")), 30f));
+        Assert.Equal(AppState.INTRO_TOOLS, app.currentAppState);
+        Assert.True(GameScene.WaitFor(() => app.currentAppState == AppState.GAME, 30f));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void SkipButtonLeavesTheIntroForTheMarket()
+    {
+        AppController app = GameScene.Start();
+        GameScene.Click("Home/button-play", 2f);
+        GameScene.Click("Selection/oilButton", 2f);
+
+        GameScene.Click("Intro/skipButton", 5f);
+
+        Assert.Equal(AppState.GAME, app.currentAppState);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void MarketOpensAndTheTimelineScrollsWithTheHud()
+    {
+        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true);
+        GameScene.ToMarketOpen();
+        Assert.True(Program.Find("Canvas-Screen/Objective/UIButton").activeInHierarchy);
+        GameScene.Click("Objective/UIButton", 2f);
+        string price = HudText("price");
+        string days = HudText("days");
+
+        Program.Wait(20f);
+
+        Assert.Equal("$1,000,000", HudText("cash"));
+        Assert.NotEqual(price, HudText("price"));
+        Assert.True(int.Parse(HudText("days").TrimEnd('d')) < int.Parse(days.TrimEnd('d')));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void WholeRoundRunsToResultsAndReplayReturnsHome()
+    {
+        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true);
+        GameScene.ToMarketOpen();
+
+        Assert.True(GameScene.PlayToResults(app));
+        Program.Wait(10f);
+        Assert.Contains("FinalCash: \"$1,000,000\"", GameScene.Show("Results"));
+
+        GameScene.Click("Results/replayButton", 5f);
+        Assert.True(GameScene.WaitFor(() => app.currentAppState == AppState.HOME, 10f));
+        Assert.Contains(GameScene.Setting("HOME_COPY_1"), GameScene.Show("Home"));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void LngRoundOpensItsMarket()
+    {
+        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true);
+
+        GameScene.ToMarketOpen("lngButton");
+        GameScene.Click("Objective/UIButton", 2f);
+
+        Assert.Equal(CommodityType.LNG, GameController.instance.activeCommodity.data.type);
+        Assert.Equal(AppState.GAME, app.currentAppState);
+        Assert.True(GameScene.WaitFor(() => HudText("price").StartsWith("$"), 10f));
+        Assert.Empty(EngineLoop.errors);
+    }
+}
