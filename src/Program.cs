@@ -17,6 +17,7 @@ public static class Program
         while ((line = System.Console.ReadLine()) != null && Command(line))
         {
         }
+        EngineLoop.Quit();
     }
 
     // The scene: AppController first (it starts the game's handlers), the objects found by name, then the

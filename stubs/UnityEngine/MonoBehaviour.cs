@@ -231,6 +231,12 @@ namespace UnityEngine
             }
         }
 
+        // The player quits: every live behaviour hears OnApplicationQuit.
+        public static void Quit()
+        {
+            Message("OnApplicationQuit");
+        }
+
         public static void Step()
         {
             Time.deltaTime = FRAME_TIME;
