@@ -8,14 +8,14 @@ public static class GameScene
 {
     public static string dataPath;
 
-    public static AppController Start(Action<AppController> inspector = null, bool freshSave = true)
+    public static AppController Start(Action<AppController> inspector = null, bool freshSave = true, string serverUrl = null)
     {
         if (freshSave || dataPath == null)
         {
             dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         }
         Environment.SetEnvironmentVariable(Application.DATA_PATH_SETTING, dataPath);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? "http://127.0.0.1:9/");
         Config.SetServerConfig();
         AppController app = Program.BuildScene(inspector);
         Program.Wait(3f);

@@ -59,7 +59,7 @@ public enum SocialType
     TWITTER,
     LINKEDIN,
     EMAIL,
-    MAIL
+    MAIL = EMAIL
 }
 
 public enum FeedbackMessageType

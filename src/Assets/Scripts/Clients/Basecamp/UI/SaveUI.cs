@@ -200,13 +200,13 @@ public class SaveUI : UIBase {
 	// Warning
 	public void ShowWarning(FormErrorUIParameters validateParams) {
 
+		// Reset
+		ResetForm();
+
 		// Subtitle
 		_ctaTitle.text = validateParams.warning;
 		AnimationHandler.SetTextAlpha(_ctaTitle, 0);
 		AnimationHandler.FadeText(_ctaTitle, 1f, 0.3f, 0f);
-
-		// Reset
-		ResetForm();
 
 		// Validate
 		if (validateParams.type == FormInputTypes.INITIALS) {
