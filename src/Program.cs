@@ -110,7 +110,7 @@ public static class Program
         return parts.Length == 1 ? root : root.transform.Find(parts[1]).gameObject;
     }
 
-    // A tap: the object's PointerClick entries, as the event system would fire them.
+    // A tap: a toggle flips, then the object's PointerClick entries fire, as the event system would.
     public static void Click(string path)
     {
         GameObject target = Find(path);
@@ -118,6 +118,10 @@ public static class Program
         {
             System.Console.WriteLine(path + " is not showing");
             return;
+        }
+        foreach (Toggle toggle in target.GetComponents<Toggle>())
+        {
+            toggle.isOn = !toggle.isOn;
         }
         foreach (EventTrigger trigger in target.GetComponents<EventTrigger>())
         {

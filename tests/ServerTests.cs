@@ -183,8 +183,6 @@ public class ServerTests : IDisposable
         Assert.DoesNotContain("leaderboard/submit/", sent);
         Assert.False(Program.Find("Canvas-Screen/Leaderboard").activeInHierarchy);
 
-        // A tap turns the toggle on, as Unity's Toggle does, then reaches the form's listener.
-        Program.Find("Canvas-Screen/Save/privacy/optInToggle").GetComponent<Toggle>().isOn = true;
         GameScene.Click("Save/privacy/optInToggle");
         SubmitSaveForm();
 
