@@ -16,7 +16,7 @@ public enum ProfitLossType
     NONE,
     PROFIT,
     LOSS,
-    GAIN
+    GAIN = PROFIT
 }
 
 public enum PowerTradeType
