@@ -205,6 +205,7 @@ public sealed class AppController : MonoBehaviour {
 
     private void TutorialComplete() {
         AppDataHandler.SetTutorialViewed(true);
+        AppDataHandler.totalValueChanges = 0;
         UpdateGameState(GameState.ACTIVE);
     }
 

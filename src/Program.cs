@@ -42,6 +42,7 @@ public static class Program
         new GameObject("FlowOverlayBlock").AddComponent<SupplyDemandBlock>();
         new GameObject("MacroOverlayBlock").AddComponent<SupplyDemandBlock>();
         new GameObject("TimelineEventLine").AddComponent<TimelineEventLine>();
+        new GameObject("Game Camera").transform.position = new Vector3(473f, 0f, -1000f); // where FlowMacroUI.Hide returns it
 
         GameObject canvas = new GameObject(UIData.uiCanvasName);
         canvas.SetActive(false);

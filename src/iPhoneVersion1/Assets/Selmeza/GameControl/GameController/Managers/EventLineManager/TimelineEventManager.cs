@@ -339,7 +339,7 @@ public class TimelineEventManager
 	// the first time it is fully visible
 	private void CheckIfFirstEventVisible ()
 	{
-		TimelineEventConfig timelineEventConfig = _graphManager.FindNextEventFromPoint (150);
+		TimelineEventConfig timelineEventConfig = _graphManager.FindNextEventFromPoint (_graphManager.GetPointIndex());
 
 		if (timelineEventConfig != null && timelineEventConfig.isFullyVisible)
 		{

@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+// Issue 5, job 2: insight zones come along the timeline; a tap on one stops it and shows its insight.
+public class InsightTests
+{
+    private static int Insights()
+    {
+        return GameObject.Find("GameDataManager").GetComponent<GameDataManager>().insightsCounter;
+    }
+
+    // A round without the tutorial and the opening period whose first zone is of the given type, as the
+    // inspector's testing switches set it; returns the zone once its icon is on the timeline.
+    private static GameObject FirstZone(TimelineEventType type, string zone)
+    {
+        GameScene.Start(inspector =>
+        {
+            inspector.skipTutorial = true;
+            inspector.skipOpeningChallenge = true;
+            inspector.firstZoneEventType = type;
+            inspector.firstZoneBlockGapMultiplier = 1;
+        });
+        GameScene.ToMarketOpen();
+        GameScene.Click("Objective/UIButton", 2f);
+        Assert.True(GameScene.WaitFor(() => GameScene.Show("TimelineIcons").Contains("(Clone)"), 60f));
+        return Program.Find(zone);
+    }
+
+    // Taps the zone; true when the timeline then stands still.
+    private static bool TapStopsTheTimeline(GameObject zone)
+    {
+        Program.Click(zone.name);
+        Program.Wait(2f);
+        float x = zone.transform.position.x;
+        Program.Wait(1f);
+        return zone.transform.position.x == x;
+    }
+
+    [Fact]
+    public void SupplyDemandZoneTapShowsItsStatUntilContinueResumes()
+    {
+        GameObject zone = FirstZone(TimelineEventType.SUPPLYDEMAND, "SupplyDemandOverlayBlock2");
+
+        Assert.True(TapStopsTheTimeline(zone));
+        Assert.Contains("StatLabel: \"", GameScene.Show("Stat"));
+        Assert.Equal(1, Insights());
+
+        float x = zone.transform.position.x;
+        GameScene.Click("Stat", 3f);
+        Assert.False(Program.Find("Canvas-Screen/Stat").activeInHierarchy);
+        Assert.True(zone.transform.position.x < x);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void FlowZoneTapShowsTheFlowOverlayWhoseSlidesMoveOnATap()
+    {
+        GameObject zone = FirstZone(TimelineEventType.FLOW, "FlowOverlayBlock");
+
+        Assert.True(TapStopsTheTimeline(zone));
+        string flow = GameScene.Show("Flow");
+        Assert.Contains(GameScene.Setting("FLOW_TITLE"), flow);
+        Assert.Contains("StoryPoint: \"", flow);
+        Assert.Equal(1, Insights());
+        Transform slides = Program.Find("Canvas-Screen/Flow/Slider/SlidesContainer").transform;
+        float slide = slides.localPosition.x;
+        GameScene.Click("Flow/Slider");
+        Assert.True(slides.localPosition.x < slide);
+
+        float x = zone.transform.position.x;
+        GameScene.Click("Flow/UIButton", 3f);
+        Assert.False(Program.Find("Canvas-Screen/Flow").activeInHierarchy);
+        Assert.True(zone.transform.position.x < x);
+        Assert.Empty(EngineLoop.errors);
+    }
+}
