@@ -8,8 +8,10 @@ public static class GameScene
 {
     public static string dataPath;
 
-    public static AppController Start(Action<AppController> inspector = null, bool freshSave = true, string serverUrl = null)
+    // The market's prices are random: each start seeds them, so that a test repeats.
+    public static AppController Start(Action<AppController> inspector = null, bool freshSave = true, string serverUrl = null, int seed = 1)
     {
+        UnityEngine.Random.InitState(seed);
         if (freshSave || dataPath == null)
         {
             dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

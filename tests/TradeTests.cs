@@ -38,8 +38,7 @@ public class TradeTests
 
     private static AppController OpenMarket(int seed, Action<AppController> inspector = null)
     {
-        UnityEngine.Random.InitState(seed);
-        AppController app = GameScene.Start(controller => { controller.skipTutorial = true; inspector?.Invoke(controller); });
+        AppController app = GameScene.Start(controller => { controller.skipTutorial = true; inspector?.Invoke(controller); }, seed: seed);
         GameScene.ToMarketOpen();
         GameScene.Click("Objective/UIButton", 3f);
         return app;
@@ -113,8 +112,7 @@ public class TradeTests
     [Fact]
     public void WelcomeAtMarketOpenAndThe30DayResultComparesCashWithTheStartAndContinueResumes()
     {
-        UnityEngine.Random.InitState(5);
-        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true);
+        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true, seed: 5);
         GameScene.ToMarketOpen();
         Assert.Equal("Welcome Trader.", Text("Objective/Title"));
         Assert.Equal("$1m", Text("Objective/Stat1"));
