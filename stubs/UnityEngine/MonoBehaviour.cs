@@ -178,11 +178,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, null);
-        }
-
         public void Invoke(string methodName, float time)
         {
             EngineLoop.Schedule(Time.time + time, () =>
@@ -231,10 +226,11 @@ namespace UnityEngine
             }
         }
 
-        // The player quits: every live behaviour hears OnApplicationQuit.
+        // The player quits: every live behaviour hears OnApplicationQuit, then PlayerPrefs are written.
         public static void Quit()
         {
             Message("OnApplicationQuit");
+            PlayerPrefs.Save();
         }
 
         public static void Step()
@@ -408,6 +404,5 @@ namespace UnityEngine
         public static float time;
         public static float deltaTime = EngineLoop.FRAME_TIME;
         public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1f;
     }
 }
