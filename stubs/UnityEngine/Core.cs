@@ -92,10 +92,6 @@ namespace UnityEngine
             EngineLoop.Schedule(Time.time + delay, () => Destroy(obj));
         }
 
-        public static void DontDestroyOnLoad(Object obj)
-        {
-        }
-
         public static Object Instantiate(Object original)
         {
             if (IsNull(original))
@@ -136,15 +132,8 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject root in GameObject.roots.ToArray())
-            {
-                Component found = root.FindInTree(type);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
+            List<Component> found = GameObject.InScene(type);
+            return found.Count > 0 ? found[0] : null;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -161,7 +150,6 @@ namespace UnityEngine
         private readonly RectTransform __transform;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -387,26 +375,34 @@ namespace UnityEngine
             return null;
         }
 
-        internal Component FindInTree(Type type)
+        // The components of a type on the active objects, root by root, depth first.
+        internal static List<Component> InScene(Type type)
+        {
+            List<Component> found = new List<Component>();
+            foreach (GameObject root in roots.ToArray())
+            {
+                root.Collect(type, found);
+            }
+            return found;
+        }
+
+        private void Collect(Type type, List<Component> found)
         {
             if (!activeInHierarchy)
             {
-                return null;
+                return;
             }
-            Component c = FindComponent(type);
-            if (c != null)
+            foreach (Component c in components)
             {
-                return c;
+                if (type.IsInstanceOfType(c) && !c.__destroyed)
+                {
+                    found.Add(c);
+                }
             }
             foreach (Transform child in __transform.children.ToArray())
             {
-                c = child.gameObject.FindInTree(type);
-                if (c != null)
-                {
-                    return c;
-                }
+                child.gameObject.Collect(type, found);
             }
-            return null;
         }
 
         internal void DestroyTree()
@@ -500,11 +496,6 @@ namespace UnityEngine
         {
             get { return __gameObject.name; }
             set { __gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return __gameObject.tag; }
         }
 
         public T GetComponent<T>()
@@ -631,11 +622,6 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
-        {
-            get { return __parent == null ? localScale : Vector3.Scale(__parent.lossyScale, localScale); }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -733,12 +719,6 @@ namespace UnityEngine
         {
             get { return new Vector2(rect.width, rect.height); }
             set { rect = new Rect(rect.x, rect.y, value.x, value.y); }
-        }
-
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
     }
 }

@@ -4,8 +4,6 @@
 // components keep what is set. A renderer's bounds come from its transform's position and localScale;
 // the camera maps one world unit to one screen pixel, its position at the screen's centre, looking
 // along +z.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public struct Bounds
@@ -236,7 +234,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Camera camera in SceneComponents.All<Camera>())
+                foreach (Camera camera in GameObject.InScene(typeof(Camera)))
                 {
                     if (camera.enabled)
                     {
@@ -271,7 +269,7 @@ namespace UnityEngine
         // ray's x and y at its origin.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            foreach (Renderer renderer in SceneComponents.All<Renderer>())
+            foreach (Renderer renderer in GameObject.InScene(typeof(Renderer)))
             {
                 if (!renderer.enabled || (layerMask & (1 << renderer.gameObject.layer)) == 0)
                 {
@@ -306,33 +304,6 @@ namespace UnityEngine
                     return 8;
                 default:
                     return -1;
-            }
-        }
-    }
-
-    // The components of type T on the active objects, root by root, depth first.
-    internal static class SceneComponents
-    {
-        internal static List<T> All<T>() where T : Component
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject root in GameObject.roots.ToArray())
-            {
-                Collect(root.transform, found);
-            }
-            return found;
-        }
-
-        private static void Collect<T>(Transform t, List<T> found) where T : Component
-        {
-            if (t == null || !t.gameObject.activeInHierarchy)
-            {
-                return;
-            }
-            found.AddRange(t.gameObject.GetComponents<T>());
-            for (int i = 0; i < t.childCount; i++)
-            {
-                Collect(t.GetChild(i), found);
             }
         }
     }
