@@ -265,6 +265,12 @@ public sealed class AppController : MonoBehaviour {
                 __currentSceneController = __gameController;
                 EventHandler.PostNotification("EnterScene");
                 break;
+            case AppState.GLOBE:
+                __currentAppState = command;
+                SceneLoader.ActivateScene(command);
+                __currentSceneController = __globeController;
+                EventHandler.PostNotification("EnterScene");
+                break;
             case AppState.RESULTS:
                 __currentAppState = command;
                 break;

@@ -83,14 +83,14 @@ public static class Program
         }
         switch (parts[0])
         {
-            case "click":
+            case "click" when parts.Length > 1:
                 Click(parts[1]);
                 break;
-            case "type":
+            case "type" when parts.Length > 1:
                 Type(parts[1], parts.Length > 2 ? parts[2] : "");
                 break;
-            case "wait":
-                Wait(float.Parse(parts[1], CultureInfo.InvariantCulture));
+            case "wait" when parts.Length > 1 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                Wait(seconds);
                 break;
             case "show":
                 System.Console.Write(Show(parts.Length > 1 ? parts[1] : UIData.uiCanvasName));

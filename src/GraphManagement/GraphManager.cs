@@ -103,6 +103,7 @@ public class GraphManager
 		_closeCountdownActive		= false;
 
 		_highVolActive				= false;
+		_supplyActive				= false;
 		_flowActive					= false;
 		_macroActive				= false;
 
@@ -574,8 +575,8 @@ public class GraphManager
 	public void SelectCommodity()
 	{
 		_minDisplayRange 				= GameController.instance.activeCommodity.data.minDisplayRange;
-		_displayRangeMaxUnusedSpace 	= GameController.instance.activeCommodity.data.displayRangePadding;
-		_displayRangePadding 			= GameController.instance.activeCommodity.data.displayRangeMaxUnusedSpace;
+		_displayRangeMaxUnusedSpace 	= GameController.instance.activeCommodity.data.displayRangeMaxUnusedSpace;
+		_displayRangePadding 			= GameController.instance.activeCommodity.data.displayRangePadding;
 	}
 
 

@@ -285,7 +285,7 @@ public class HUDUI : UIBase
 
 	public void ShowLastDaysFeedback(int days, float delay = 0.0f)
 	{
-		Sprite icon = IconHandler.GetSpriteViaString("leverageIcon");
+		Sprite icon = IconHandler.GetSpriteViaString("lastDays");
 		string message = "LAST " + days.ToString() + " DAYS TRADING";
 
 		_feedbackUI.SetupMessage(icon, message);
@@ -383,6 +383,8 @@ public class HUDUI : UIBase
 		}
 
 		Color orginalColour = _cashText.color;
+
+		_cashText.CrossFadeColor(toColour, 0.4f, false, false);
 
 		yield return new WaitForSeconds(wait);
 

@@ -117,7 +117,7 @@ public class OverlayEventManager
 		//if we are doing both, grab demand props and apply to slot two
 		if(uiParams.slot2Active == true)
 		{
-			productName = GameController.instance.activeCommodity.data.demandProduct;
+			productName = GameController.instance.activeCommodity.data.demandProduct.ToUpper();
 			uiParams.slot2ProductName = productName;
 			uiParams.slot2ProductIcon = ProductIconType.DEMAND;
 			uiParams.slot2Percentage = _activeConfig.demandLevel;
@@ -337,7 +337,7 @@ public class OverlayEventManager
 		} 
 		else if(_activeConfig.volLevel < 0.66f)
 		{
-			vol = "Medium ";
+			vol = "Medium";
 		}
 
 		return (vol + " Volatility").ToUpper();

@@ -502,7 +502,7 @@ public class PositionManager
 			if(_profit > _bonusLastProfit)
 			{
 				adjust++;
-				sfx = _bonusPoints >= 4 ? SoundAudio.BONUS_UP : SoundAudio.BONUS_UP_5;
+				sfx = _bonusPoints >= 4 ? SoundAudio.BONUS_UP_5 : SoundAudio.BONUS_UP;
 			}
 			else if(_profit < _bonusLastProfit)
 			{

@@ -72,7 +72,7 @@ public static class Tools {
 	}
 
 	public static string CompressedNumber (float number, int roundTo = 2) {
-		int num = (int)number;
+		float num = number;
 		string returnString;
 		string stringType = "n2";
 
@@ -94,7 +94,7 @@ public static class Tools {
 	}
 
 	public static int RandomListInt (List<int> list) {
-		return list[Tools.RandomInt(0, list.Count - 1)];
+		return list[UnityEngine.Random.Range(0, list.Count)];
 	} 
 
 	public static List<float> CombineList (List<float> listA, List<float> listB) {

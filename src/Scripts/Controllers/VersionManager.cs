@@ -118,7 +118,8 @@ public class VersionManager {
   {
     List<string> itemsRequireSyncing = new List<string>();
     _localVersionData.ForEach((VersionItemData version) => {
-      if(version.number != _GetVersionByType(version.type).number) itemsRequireSyncing.Add(version.type);
+      VersionItemData live = _GetVersionByType(version.type);
+      if(live != null && version.number != live.number) itemsRequireSyncing.Add(version.type);
     });
 
     if(itemsRequireSyncing.Count == 0)

@@ -73,7 +73,7 @@ public class Commodity
         {
             return "OBRENIX Global Selmeza analysis forecasts a "+direction.ToLower() +
 				" of " + barrelVal + " barrels in " +
-                source + " consumption around this period."; 
+                source + (type == SupplyDemandType.SUPPLY ? " production" : " consumption") + " around this period."; 
         }
         else if (this.data.type == CommodityType.LNG)
         {

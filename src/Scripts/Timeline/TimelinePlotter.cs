@@ -143,7 +143,7 @@ public class TimelinePlotter
             _unlockVolAtPoint -= _createEventsAtPoint;
             _unlockFlowsAtPoint -= _createEventsAtPoint;
             _unlockSupplyDemandAtPoint -= _createEventsAtPoint;
-            _unlockMacroAtPoint -= _unlockMacroAtPoint;
+            _unlockMacroAtPoint -= _createEventsAtPoint;
             _createEventsAtPoint = 0;
         }
 
@@ -595,7 +595,7 @@ public class TimelinePlotter
     public void StartMacroBlock()
     {
         _volatility += _macroEventData.vol_effect / 7f;
-        Tools.ConstrainFloat(_volatility, 0f, 1f);
+        _volatility = Tools.ConstrainFloat(_volatility, 0f, 1f);
 
         int impactDays = 3;
         if(_macroEventData.impact == "Medium")
@@ -615,7 +615,7 @@ public class TimelinePlotter
     public void StartFlowBlock()
     {
         _volatility += _flowEventData.volatility_effect / 7f;
-        Tools.ConstrainFloat(_volatility, 0f, 1f);
+        _volatility = Tools.ConstrainFloat(_volatility, 0f, 1f);
 
         SetMacroFlowPricing(_flowEventData.price_effect, _flowEventData.impact_duration, TimelineEventType.FLOW);
 
@@ -1124,7 +1124,7 @@ public class TimelinePlotter
             point.eventDuration = _timelineEventDuration;
             point.eventType = _timelineEventType;
 
-            if(point.hasTimelineEvent && (_macroEventId == -1 && _flowEventId == -1)) // only for supplydemand events
+            if(point.hasTimelineEvent && _timelineEventType == TimelineEventType.SUPPLYDEMAND) // only for supplydemand events
             {
                 point.supplyEventShare = _supplyEventShare;
                 point.demandEventShare = _demandEventShare;

@@ -49,7 +49,7 @@ public class LeaderboardRowUI
 
         rank.text = isSameRank ? "=" : rowData.rank.ToString();
         name.text = rowData.name;
-        score.text = "$" + rowData.score.ToString("#,#");
+        score.text = "$" + rowData.score.ToString("#,0");
 
         _isPlayerRow = rowData.is_player_row;
         if (rowData.is_player_row)

@@ -42,6 +42,7 @@ public class LeaderboardTableUI : UIBase
             }
             else
             {
+                _leadboardRows[i].Reset();
                 _leadboardRows[i].Hide(0);
             }
         }

@@ -55,6 +55,6 @@ public class ResultsStatUI : MonoBehaviour
 
     public void Hide(float delay = 0)
     {
-        AnimationHandler.FadeTextGroup(_textGroup, 0f, 0.3f, 0);
+        AnimationHandler.FadeTextGroup(_textGroup, 0f, 0.3f, delay);
     }
 }

@@ -225,8 +225,8 @@ public class SliderUI : MonoBehaviour
         // cancel and existing corouting
         if (_autoPlayCourtine != null) StopCoroutine(_autoPlayCourtine);
         _autoPlayCourtine = AutoPlay();
-        StartCoroutine(_autoPlayCourtine);
         _autoPlayActive = true;
+        StartCoroutine(_autoPlayCourtine);
     }
     
     private IEnumerator AutoPlay()

@@ -113,6 +113,7 @@ public class AudioController : MonoBehaviour
 			if(o.name == nameRef) {
 				break;
 			}
+			o = null;
 		}
 		if(o != null) {
 
@@ -127,7 +128,7 @@ public class AudioController : MonoBehaviour
 			}
 
 
-			if (__previousMusicAudio!=null && __previousMusicAudio.source.isPlaying)
+			if (__previousMusicAudio!=null && __previousMusicAudio.source != __currentMusicAudio.source && __previousMusicAudio.source.isPlaying)
 			{
 				float timeToFade  = 3.0f;
 				float timeToDelay = timeToFade * 1;
@@ -176,6 +177,7 @@ public class AudioController : MonoBehaviour
 			if(o.name == nameRef) {
 				break;
 			}
+			o = null;
 		}
 		if(o != null) {
 			o.source.clip = o.clip;
@@ -200,6 +202,7 @@ public class AudioController : MonoBehaviour
             if (o.name == nameRef) {
                 break;
             }
+            o = null;
         }
         if (o != null) {
             o.source.clip = o.clip;
@@ -228,6 +231,7 @@ public class AudioController : MonoBehaviour
 			if(o.name == nameRef) {
 				break;
 			}
+			o = null;
 		}
 		if(o != null) {
 			o.source.Stop();

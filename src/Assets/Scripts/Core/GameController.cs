@@ -64,6 +64,8 @@ public sealed class GameController : SceneControllerBase
 
 	private bool _noConnectionOnStartup;
 
+	private Coroutine _bulletTimeCoroutine;
+
 	private SupplyDemandBlock _focusedEventBlock;
 
     private float testies;
@@ -178,9 +180,14 @@ public sealed class GameController : SceneControllerBase
 
 	public void SetMoveRate(float targetMoveRate, float time = 1f, float delay = 0f)
 	{
-		iTween.Stop (gameObject);
+		if (_bulletTimeCoroutine != null)
+		{
+			StopCoroutine(_bulletTimeCoroutine);
+			_bulletTimeCoroutine = null;
+		}
+		iTween.StopByName (gameObject, "moveRate");
 
-		iTween.ValueTo(gameObject, iTween.Hash("from", _moveRate, 
+		iTween.ValueTo(gameObject, iTween.Hash("name", "moveRate", "from", _moveRate, 
 			"to", targetMoveRate, 
 			"time", time, 
 			"easeType", iTween.EaseType.easeOutQuad, 
@@ -200,13 +207,14 @@ public sealed class GameController : SceneControllerBase
 
 	public void BulletTime(float targetMoveRate, float slowdownTime = 1f, float delay = 1f, float speedUpTime = 1f)
 	{
-		StartCoroutine(DoBulletTime(targetMoveRate, slowdownTime, delay, speedUpTime));
+		_bulletTimeCoroutine = StartCoroutine(DoBulletTime(targetMoveRate, slowdownTime, delay, speedUpTime));
 	}
 
 	public IEnumerator DoBulletTime(float targetMoveRate, float slowdownTime = 1f, float delay = 1f, float speedUpTime = 1f){
 		SetMoveRate(targetMoveRate, slowdownTime, 0f);
 		yield return new WaitForSeconds(delay);
-		SetMoveRate(_normalMoveRate, slowdownTime, 0f);
+		_bulletTimeCoroutine = null;
+		SetMoveRate(_normalMoveRate, speedUpTime, 0f);
 	}
 		
 

@@ -108,6 +108,7 @@ public class GraphLine : ObjectBase
 
   public void EndHighVolPeriod()
   {
+    iTween.StopByName(gameObject, "line_flicker");
     Color from = _lineRenderer.colorGradient.colorKeys[0].color;
      iTween.ValueTo(gameObject, iTween.Hash(
       "name", "line_flicker",
@@ -115,7 +116,7 @@ public class GraphLine : ObjectBase
       "to", _lineColour,
       "time", 0.4f,
       "easeType", iTween.EaseType.linear,
-      "looptype", iTween.LoopType.pingPong,
+      "looptype", iTween.LoopType.none,
       "onupdate", (Action<object>)((object newColour) =>
       {
         lineColourTip = (Color) newColour;
@@ -145,7 +146,7 @@ public class GraphLine : ObjectBase
     lengthOfLineRenderer = 54;
     iTween.ValueTo(gameObject, iTween.Hash(
       "from", 0f,
-      "to", lengthOfLineRenderer,
+      "to", (float)lengthOfLineRenderer,
       "time", 0.7f,
       "easeType", iTween.EaseType.linear,
       "delay", delay,
@@ -182,6 +183,7 @@ public class GraphLine : ObjectBase
 
   public void StopFlicker()
   {
+    iTween.StopByName(gameObject, "line_flicker");
     Color from = _lineRenderer.colorGradient.colorKeys[0].color;
 
     iTween.ValueTo(gameObject, iTween.Hash(
@@ -190,7 +192,7 @@ public class GraphLine : ObjectBase
       "to", _lineColour,
       "time", 0.4f,
       "easeType", iTween.EaseType.linear,
-      "looptype", iTween.LoopType.pingPong,
+      "looptype", iTween.LoopType.none,
       "onupdate", (Action<object>)((object newColour) =>
       {
         lineColourTip = (Color) newColour;

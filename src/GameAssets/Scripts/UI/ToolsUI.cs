@@ -87,8 +87,8 @@ public class ToolsUI : UIBase
         _copy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_2_COPY");
         _supplyCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_SUPPLY_LABEL");
         _demandCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_DEMAND_LABEL");
-        _flowsCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_VOL_LABEL");
-        _priceForecastingCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_FLOW_LABEL");
+        _flowsCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_FLOW_LABEL");
+        _priceForecastingCopy.text = GameController.instance.settingsManager.GetValue<string>("INTRO_VOL_LABEL");
     }
 
     private void ShowAllElements ()

@@ -38,7 +38,7 @@ public class PowerTradeUI : MonoBehaviour {
 		gameObject.SetActive(true);
 		RectTransform rect = _flash.GetComponent<RectTransform>();
 		rect.localScale = new Vector3(startFlashXScale, startFlashYScale, 1f);
-		rect.rotation = new Quaternion(0,0,startFlashRotation,0);
+		rect.rotation = Quaternion.Euler(0,0,startFlashRotation);
 		rect.localPosition = new Vector3(startFlashX, startFlashY, 0);
 		
 		AnimationHandler.SetCanvasGroupAlpha(_flash, 0);

@@ -147,6 +147,14 @@ public class StatUI : UIBase
         ScaleBackground();
 
         // Regsiter for deactivation after autoHideTime
+        if (_hideCoroutine != null)
+        {
+            _hideCoroutine.Stop();
+        }
+        if (_deactivateCoroutine != null)
+        {
+            _deactivateCoroutine.Stop();
+        }
         _hideCoroutine = this.StartSafeCoroutine(AutoHide(autoHideTime));
 
         iTween.RotateTo(gameObject, iTween.Hash(

@@ -22,6 +22,7 @@ public class SyncLoadingUI : MonoBehaviour
     public void Show(bool instant = false, bool delay = false)
     {
         gameObject.SetActive(true);
+        iTween.Stop(gameObject, true);
 
         AnimationHandler.FadeCanvasGroup(gameObject, 1, 0.3f, 0.5f);
     }

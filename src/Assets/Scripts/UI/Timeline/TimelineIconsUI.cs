@@ -28,6 +28,7 @@ public class TimelineIconsUI : UIBase
     {
         gameObject.SetActive(true);
         SceneTools.DestroyChildren(gameObject);
+        __icons.Clear();
     }
 
     /// <summary>

@@ -57,6 +57,7 @@ public class AudioControllerOld : MonoBehaviour
 
       __audioGroups = new List<Hashtable>();
       __audioGroups.Add( SetUpMenuAudioClips() );
+      __audioGroups.Add( SetUpMusicAudioClips() );
       __audioGroups.Add( SetUpTownAudioClips() );
       __audioGroups.Add( SetUpFactoryAudioClips() );
       __audioGroups.Add( SetUpCharacterAudioClips() );
@@ -111,6 +112,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -143,6 +145,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -172,6 +175,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -201,6 +205,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -230,6 +235,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -259,6 +265,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(clip.name == nameRef)
             break;
+         clip = null;
       }
 
       if(clip != null){
@@ -292,6 +299,7 @@ public class AudioControllerOld : MonoBehaviour
 
          if(sound.name == nameRef)
             break;
+         sound = null;
       }
 
       if(sound != null){
@@ -347,6 +355,13 @@ public class AudioControllerOld : MonoBehaviour
          );
 
       return __menuAudioClips;
+   }
+
+   private Hashtable SetUpMusicAudioClips()
+   {
+      __musicAudioClips = new Hashtable();
+
+      return __musicAudioClips;
    }
 
    private Hashtable SetUpTownAudioClips()

@@ -128,6 +128,7 @@ public class FeedbackUI : MonoBehaviour
 
         if (parameters.type == ProfitLossType.PROFIT)
         {
+            _profitContainer.SetActive(true);
             AnimationHandler.TweenText(_profitNumber, 0f, Mathf.Abs(parameters.profit), numberEaseTime, powerDelay, numberEaseType, "$", "", true, "#,#");
         }
         else if (parameters.type == ProfitLossType.LOSS)
@@ -137,6 +138,7 @@ public class FeedbackUI : MonoBehaviour
             AnimationHandler.FlickerFadeText(_profitNumber, 0.6f, 1f, 0.05f, 5, powerDelay);
         }
 
+        if (_hideCoroutine != null) { _hideCoroutine.Stop(); }
         _hideCoroutine = this.StartSafeCoroutine(Hide(hideDelay + powerDelay));
     }
 
@@ -164,6 +166,7 @@ public class FeedbackUI : MonoBehaviour
 
         AnimationHandler.FlickerFadeText(_messageText, 0.6f, 1f, 0.05f, 5, delay);
 
+        if (_hideCoroutine != null) { _hideCoroutine.Stop(); }
         _hideCoroutine = this.StartSafeCoroutine(Hide(delay + 1.4f));
     }
 

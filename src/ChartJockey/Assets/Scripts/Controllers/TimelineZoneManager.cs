@@ -32,9 +32,9 @@ public class TimelineZoneManager : MonoBehaviour {
 			__particlesHolderActive = SceneLoader.currentScene.transform.Find("Objects/Zones");
 			__particlesHolderInactive = SceneLoader.currentScene.transform.Find("Objects/InactiveZones");
 
-			RemoveAllParticles();
 		}
 
+		RemoveAllParticles();
 		CreateParticlesPool();
 	}
 
@@ -176,6 +176,8 @@ public class TimelineZoneManager : MonoBehaviour {
 		particles.particleField.speed = particles.defaultParticleSpeed;
 		particles.holder.transform.position = new Vector3(10000, 0, 0);
 		particles.holder.SetActive(false);
+		particles.holder.transform.SetParent(__particlesHolderInactive);
+		particles.active = false;
 		particles.target = null;
 	}
 

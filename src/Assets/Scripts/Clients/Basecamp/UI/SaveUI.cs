@@ -187,10 +187,14 @@ public class SaveUI : UIBase {
 		AnimationHandler.FadeText(_subtitle, 0f, 0.3f, delay);
 		AnimationHandler.FadeCanvasGroup(_form, 0f, 0.3f, delay);
 		AnimationHandler.FadeCanvasGroup(_links, 0f, 0.3f, delay);
+		AnimationHandler.FadeCanvasGroup(_privacy, 0f, 0.3f, delay);
 		AnimationHandler.FadeText(_ctaTitle, 0f, 0.3f, delay);
 		_ctaButton.Hide(delay);
 		AnimationHandler.FadeImage(_bg, 0f, 0.3f, delay+0.2f);
 		AnimationHandler.PopupBGHidePreset(_popupBG, delay+0.3f);
+		iTween.ScaleTo(gameObject, iTween.Hash("time", delay+1f, "oncomplete", (System.Action<System.Object>)((newMoveRate)=> {
+			Hidden();
+		})));
 
 		// audio
 

@@ -131,8 +131,8 @@ public class ResultsUI : UIBase {
 		if(_screenType == ResultsScreenType.NORMAL && parameters.total_scores != 0){
 
 			float ratio = Mathf.Abs(parameters.player_position - parameters.total_scores) / (float)parameters.total_scores;
-			if(ratio == 0){
-				ratio = 1;
+			if(ratio == 0 && parameters.total_scores > 4){
+				ratio = 1 / (float)parameters.total_scores;
 			}
 			string xNumAppendage;
 			int xNum;

@@ -421,7 +421,7 @@ public class ResultsManager : MonoBehaviour
 		// Create social sharing config
 		_shareParams = new ShareParameters();
 
-		_shareParams.score = "$" + _positionManager.GetCash ().ToString("#,#");
+		_shareParams.score = "$" + _positionManager.GetCash ().ToString("#,0");
 
 		if (leaderboardServerData.player_position != 0)
 		{
