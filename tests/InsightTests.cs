@@ -73,4 +73,68 @@ public class InsightTests
         Assert.True(zone.transform.position.x < x);
         Assert.Empty(EngineLoop.errors);
     }
+
+    // How far the zone moves along the timeline in the given time.
+    private static float Moved(GameObject zone, float seconds)
+    {
+        float x = zone.transform.position.x;
+        Program.Wait(seconds);
+        return x - zone.transform.position.x;
+    }
+
+    [Fact]
+    public void ZoneTappedInASlowMotionKeepsTheTimelineStoppedAndASlowMotionEasesBackToSpeed()
+    {
+        GameObject zone = FirstZone(TimelineEventType.SUPPLYDEMAND, "SupplyDemandOverlayBlock2");
+
+        // A slow motion, as a leverage, a volatility period or the last days start one.
+        GameController.instance.BulletTime(0f, 0f, 1.6f, 1.5f);
+        Assert.True(TapStopsTheTimeline(zone));
+        GameScene.Click("Stat", 3f);
+
+        GameController.instance.BulletTime(0f, 0f, 1.6f, 1.5f);
+        Program.Wait(1.7f);
+        float easing = Moved(zone, 0.2f);
+        Program.Wait(2f);
+        Assert.True(easing < Moved(zone, 0.2f) / 2f);
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void StatShownAgainStaysForItsOwnTimeAndTheZonesParticlesReturnToThePool()
+    {
+        GameObject zone = FirstZone(TimelineEventType.SUPPLYDEMAND, "SupplyDemandOverlayBlock2");
+        Assert.True(TapStopsTheTimeline(zone));
+        GameObject stat = Program.Find("Canvas-Screen/Stat");
+        KeyFactorEventUIParameters parameters = new KeyFactorEventUIParameters { trackBlock = zone, eventType = TimelineEventType.SUPPLYDEMAND };
+
+        GameScene.Click("Stat", 0.5f);
+        UIController.instance.ShowKeyFactorEventUI(parameters);
+        Program.Wait(1f);
+        Assert.True(stat.activeInHierarchy);
+        Program.Wait(2f);
+        UIController.instance.ShowKeyFactorEventUI(parameters);
+        Program.Wait(4.5f);
+        Assert.True(stat.activeInHierarchy);
+
+        Transform zones = SceneLoader.GetScene(AppState.GAME).transform.Find("Objects/Zones");
+        Assert.True(GameScene.WaitFor(() => zones.childCount == 0, 60f));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void FlowSlidesPlayOnByThemselvesEachTimeTheyShow()
+    {
+        GameObject zone = FirstZone(TimelineEventType.FLOW, "FlowOverlayBlock");
+        Assert.True(TapStopsTheTimeline(zone));
+        GameScene.Click("Flow/UIButton", 3f);
+        Transform slides = Program.Find("Canvas-Screen/Flow/Slider/SlidesContainer").transform;
+
+        Assert.True(TapStopsTheTimeline(zone));
+        float slide = slides.localPosition.x;
+        Program.Wait(8f);
+
+        Assert.True(slides.localPosition.x < slide);
+        Assert.Empty(EngineLoop.errors);
+    }
 }
