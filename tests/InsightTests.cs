@@ -137,4 +137,25 @@ public class InsightTests
         Assert.True(slides.localPosition.x < slide);
         Assert.Empty(EngineLoop.errors);
     }
+
+    [Fact]
+    public void ZonesOpenAfterThe30DayResultWhenASlowMotionFollowsItsContinue()
+    {
+        GameScene.Start(inspector => inspector.skipTutorial = true);
+        GameScene.ToMarketOpen();
+        GameScene.Click("Objective/UIButton", 2f);
+        Assert.True(GameScene.WaitFor(() => Program.Find("Canvas-Screen/Objective/UIButton").activeInHierarchy, 60f));
+        Program.Wait(2f);
+
+        GameScene.Click("Objective/UIButton", 0f);
+        GameController.instance.BulletTime(0f, 0f, 1.6f, 1.5f);
+        Assert.True(GameScene.WaitFor(() => GameScene.Show("TimelineIcons").Contains("(Clone)"), 120f));
+        foreach (string zone in new[] { "SupplyDemandOverlayBlock1", "SupplyDemandOverlayBlock2", "PriceForecastingOverlayBlock", "FlowOverlayBlock", "MacroOverlayBlock" })
+        {
+            Program.Click(zone);
+        }
+
+        Assert.Equal(1, Insights());
+        Assert.Empty(EngineLoop.errors);
+    }
 }

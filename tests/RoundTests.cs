@@ -10,6 +10,18 @@ public class RoundTests
         return Program.Find("Canvas-Screen/HUD/" + name).GetComponent<Text>().text;
     }
 
+    private static bool MusicPlaying(string clip)
+    {
+        foreach (AudioSource source in GameObject.Find("AudioController").GetComponents<AudioSource>())
+        {
+            if (source.isPlaying && source.clip != null && source.clip.name == clip)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     [Fact]
     public void OfflineStartSyncsFromItsOwnDataAndShowsHome()
     {
@@ -36,6 +48,8 @@ public class RoundTests
         Assert.Equal(AppState.INTRO_TITLE, app.currentAppState);
         Assert.True(GameScene.WaitFor(() => GameScene.Show("Tools").Contains(GameScene.Setting("INTRO_2_TITLE")), 30f));
         Assert.Equal(AppState.INTRO_TOOLS, app.currentAppState);
+        Assert.Equal(GameScene.Setting("INTRO_FLOW_LABEL"), Program.Find("Canvas-Screen/Tools/flowsCopy").GetComponent<Text>().text);
+        Assert.Equal(GameScene.Setting("INTRO_VOL_LABEL"), Program.Find("Canvas-Screen/Tools/priceForecastingCopy").GetComponent<Text>().text);
         Assert.True(GameScene.WaitFor(() => app.currentAppState == AppState.GAME, 30f));
         Assert.Empty(EngineLoop.errors);
     }
@@ -84,6 +98,22 @@ public class RoundTests
         GameScene.Click("Results/replayButton", 5f);
         Assert.True(GameScene.WaitFor(() => app.currentAppState == AppState.HOME, 10f));
         Assert.Contains(GameScene.Setting("HOME_COPY_1"), GameScene.Show("Home"));
+        Program.Wait(5f);
+        Assert.True(MusicPlaying("pad_menu"));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ExitToTheGlobeMakesTheGlobeTheCurrentScene()
+    {
+        AppController app = GameScene.Start(inspector => inspector.skipTutorial = true);
+        GameScene.ToMarketOpen();
+
+        EventHandler.PostNotification("ExitScene", AppState.GLOBE, true);
+        Program.Wait(1f);
+
+        Assert.Equal(AppState.GLOBE, app.currentAppState);
+        Assert.Same(SceneLoader.GetScene(AppState.GLOBE), SceneLoader.currentScene);
         Assert.Empty(EngineLoop.errors);
     }
 
