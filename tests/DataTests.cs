@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,5 +31,31 @@ public class DataTests
         FlowDataObject read = GameController.instance.activeCommodity.data.flowData.GetEvent(0);
         Assert.Equal(first.headline, read.headline);
         Assert.Equal(first.story_point_1, read.story_point_1);
+    }
+
+    [Fact]
+    public void ARandomPickFromAListReachesEachItem()
+    {
+        UnityEngine.Random.InitState(1);
+        List<int> picks = new List<int>();
+        for (int i = 0; i < 40; i++)
+        {
+            picks.Add(Tools.RandomListInt(new List<int> { 7, 8 }));
+        }
+
+        Assert.Contains(7, picks);
+        Assert.Contains(8, picks);
+    }
+
+    [Fact]
+    public void OldAudioControllerPlaysAndStopsMusic()
+    {
+        GameScene.Start();
+        AudioControllerOld audio = new GameObject("AudioControllerOld").AddComponent<AudioControllerOld>();
+
+        audio.PlayAudio(MusicAudio.MENU);
+        audio.StopAudio(MusicAudio.MENU);
+
+        Assert.Empty(EngineLoop.errors);
     }
 }

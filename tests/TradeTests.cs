@@ -156,4 +156,22 @@ public class TradeTests
         Assert.Equal("CLOSED", Text("Countdown/countdown"));
         Assert.Empty(EngineLoop.errors);
     }
+
+    [Fact]
+    public void AMessageShownOverAnotherStaysItsOwnTimeAndThePowerTradeFlashStartsUpright()
+    {
+        OpenMarket(1);
+        HUDUI hud = Program.Find("Canvas-Screen/HUD").GetComponent<HUDUI>();
+
+        hud.ShowLeverageFeedback(3f);
+        Program.Wait(1f);
+        hud.ShowLastDaysFeedback(5);
+        Program.Wait(1.2f);
+        Assert.True(Program.Find("Canvas-Screen/HUD/FeedbackUI").activeInHierarchy);
+        Assert.Equal("LAST 5 DAYS TRADING", Text("HUD/FeedbackUI/MessageContainer/MessageText"));
+
+        Program.Find("Canvas-Screen/HUD/FeedbackUI/PowerTradeUI").GetComponent<PowerTradeUI>().Show(0f, "HIGH PROFIT SKILLED TRADE");
+        Assert.Equal(1f, Program.Find("Canvas-Screen/HUD/FeedbackUI/PowerTradeUI/Flash").transform.rotation.w);
+        Assert.Empty(EngineLoop.errors);
+    }
 }
