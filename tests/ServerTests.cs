@@ -163,6 +163,22 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
+    public void LastOfFiveIsRankedInTheBottomFifth()
+    {
+        AppController app = StartWithServer();
+        foreach (string initials in new[] { "AAA", "BBB", "CCC", "DDD" })
+        {
+            OtherPlayer(initials, 1250000);
+        }
+
+        PlayRoundToResults(app);
+
+        Assert.Equal("#5", Text("Results/ResultsStat1/Number"));
+        Assert.Equal("Your score has ranked in the bottom 20% of all play sessions", Text("Results/LongStat/Label"));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
     public void SaveFormWarnsPerFieldAndSendsNothingThenPutsThePlayersRowOnTheLeaderboard()
     {
         AppController app = StartWithServer();
@@ -186,6 +202,22 @@ public class ServerTests : IDisposable
         GameScene.Click("Save/privacy/optInToggle");
         SubmitSaveForm();
 
+        Assert.Equal(new[] { "1 TOP $1,250,000", "2 AB $1,000,000 (player)", "3 LOW $800,000" }, LeaderboardRows());
+        PlayerSaveData saved = GameObject.Find("GameDataManager").GetComponent<GameDataManager>().localSaveData;
+        Assert.True(saved.optIn && !saved.optOut);
+        Assert.Contains("\"name\":\"AB\"", Post("leaderboard/", "score=1&commodity=oil"));
+
+        // A shorter board shown after it leaves no rows of the longer one.
+        ResultsLeaderboardRow only = new ResultsLeaderboardRow { rank = 1, name = "AB", score = 1000000, is_player_row = true };
+        UIController.instance.SetLeaderboardUI(new LeaderboardServerData { leaderboard = new List<ResultsLeaderboardRow> { only } });
+        UIController.instance.ShowLeaderboardUI();
+        Program.Wait(3f);
+        Assert.Equal(new[] { "1 AB $1,000,000 (player)" }, LeaderboardRows());
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    private static List<string> LeaderboardRows()
+    {
         Transform table = Program.Find("Canvas-Screen/Leaderboard/leaderboardTable").transform;
         List<string> rows = new List<string>();
         for (int i = 0; i < table.childCount; i++)
@@ -197,11 +229,7 @@ public class ServerTests : IDisposable
                 rows.Add(row.Find("rank").GetComponent<Text>().text + " " + name.text + " " + row.Find("score").GetComponent<Text>().text + (name.color == Color.black ? "" : " (player)"));
             }
         }
-        Assert.Equal(new[] { "1 TOP $1,250,000", "2 AB $1,000,000 (player)", "3 LOW $800,000" }, rows);
-        PlayerSaveData saved = GameObject.Find("GameDataManager").GetComponent<GameDataManager>().localSaveData;
-        Assert.True(saved.optIn && !saved.optOut);
-        Assert.Contains("\"name\":\"AB\"", Post("leaderboard/", "score=1&commodity=oil"));
-        Assert.Empty(EngineLoop.errors);
+        return rows;
     }
 
     [Fact]
