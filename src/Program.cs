@@ -13,6 +13,7 @@ public static class Program
     public static void Main(string[] args)
     {
         BuildScene();
+        Wait(3f); // the app's start-up, as the player sees it before the first tap
         string line;
         while ((line = System.Console.ReadLine()) != null && Command(line))
         {
