@@ -26,14 +26,20 @@ public class InsightTests
         return Program.Find(zone);
     }
 
+    // How far the zone moves along the timeline in the given time.
+    private static float Moved(GameObject zone, float seconds)
+    {
+        float x = zone.transform.position.x;
+        Program.Wait(seconds);
+        return x - zone.transform.position.x;
+    }
+
     // Taps the zone; true when the timeline then stands still.
     private static bool TapStopsTheTimeline(GameObject zone)
     {
         Program.Click(zone.name);
         Program.Wait(2f);
-        float x = zone.transform.position.x;
-        Program.Wait(1f);
-        return zone.transform.position.x == x;
+        return Moved(zone, 1f) == 0f;
     }
 
     [Fact]
@@ -72,14 +78,6 @@ public class InsightTests
         Assert.False(Program.Find("Canvas-Screen/Flow").activeInHierarchy);
         Assert.True(zone.transform.position.x < x);
         Assert.Empty(EngineLoop.errors);
-    }
-
-    // How far the zone moves along the timeline in the given time.
-    private static float Moved(GameObject zone, float seconds)
-    {
-        float x = zone.transform.position.x;
-        Program.Wait(seconds);
-        return x - zone.transform.position.x;
     }
 
     [Fact]
