@@ -115,8 +115,9 @@ public class InsightTests
         Program.Wait(4.5f);
         Assert.True(stat.activeInHierarchy);
 
-        Transform zones = SceneLoader.GetScene(AppState.GAME).transform.Find("Objects/Zones");
-        Assert.True(GameScene.WaitFor(() => zones.childCount == 0, 60f));
+        Transform objects = SceneLoader.GetScene(AppState.GAME).transform.Find("Objects");
+        Transform particles = objects.Find("Zones").GetChild(0);
+        Assert.True(GameScene.WaitFor(() => particles.parent == objects.Find("InactiveZones"), 60f));
         Assert.Empty(EngineLoop.errors);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -129,5 +130,48 @@ public class RoundTests
         Assert.Equal(AppState.GAME, app.currentAppState);
         Assert.True(GameScene.WaitFor(() => HudText("price").StartsWith("$"), 10f));
         Assert.Empty(EngineLoop.errors);
+    }
+
+    [Fact]
+    public void ARoundWithTheOpeningChallengeSkippedStillClosesItsMarket()
+    {
+        AppController app = GameScene.Start(inspector =>
+        {
+            inspector.skipTutorial = true;
+            inspector.skipOpeningChallenge = true;
+        });
+        GameScene.ToMarketOpen();
+        GameScene.Click("Objective/UIButton", 2f);
+
+        Assert.True(GameScene.PlayToResults(app));
+        Assert.Empty(EngineLoop.errors);
+    }
+
+    // The clear zones after the opening (the last days, the close) hold short plain blocks of one to three
+    // days, whatever the volatility; the round's market plots them as GameController does.
+    [Fact]
+    public void PlainBlocksInTheClearZonesAfterTheOpeningLastOneToThreeDays()
+    {
+        GameScene.Start(inspector => inspector.skipTutorial = true);
+        GameScene.ToMarketOpen();
+        GameDataManager data = GameObject.Find("GameDataManager").GetComponent<GameDataManager>();
+
+        for (int seed = 1; seed <= 5; seed++)
+        {
+            Random.InitState(seed);
+            TimelinePlotter plotter = new TimelinePlotter();
+            plotter.SetDependencies(data);
+            List<TimelinePlotPoint> points = plotter.Plot();
+
+            int opening = Config.OPENING_CHALLENGE_DAYS * Config.POINTS_PER_DAY;
+            for (int i = opening + 1; i < points.Count; i++)
+            {
+                if (points[i].isNewBlock && points[i].isClearZone && !points[i].hasTimelineEvent)
+                {
+                    int end = points.FindIndex(i + 1, point => point.isNewBlock);
+                    Assert.InRange((end < 0 ? points.Count : end) - i, 1, 3 * Config.POINTS_PER_DAY);
+                }
+            }
+        }
     }
 }

@@ -712,6 +712,7 @@ public class TimelinePlotter
 
         float middlePrice = (_price - priceMovement) * MathsTools.RandomFloat(0.6f, 1f, true);
         float endPrice = targetPrice;
+        float startPrice = _price;
         int peakDuration = duration / peaks;
 
         if(peaks == 2 || peaks == 4)
@@ -724,8 +725,9 @@ public class TimelinePlotter
 
         for (int i = 0; i < peaks; i++)
         {
-            List<float> tween = Tools.TweenValues(_price, endPrice, peakDuration, "rough", customEase);
+            List<float> tween = Tools.TweenValues(startPrice, endPrice, peakDuration, "rough", customEase);
             _blockPriceValues = Tools.CombineList(_blockPriceValues, tween);
+            startPrice = endPrice;
 
             endPrice = endPrice == middlePrice ? targetPrice : middlePrice;
         }
@@ -890,7 +892,7 @@ public class TimelinePlotter
         if (_volatility > 0.66f)
         {
             movement *= 1.35f;
-            if(_openingTestPassed)
+            if(_openingTestPassed && !InClearZone())
             {
                 peakIndex = DaysToPoints(min - 4);
             }
@@ -898,7 +900,7 @@ public class TimelinePlotter
         else if (_volatility > 0.33f)
         {
             movement *= 1.2f;
-            if (_openingTestPassed)
+            if (_openingTestPassed && !InClearZone())
             {
                 peakIndex = DaysToPoints(min - 2);
             }
@@ -1039,7 +1041,7 @@ public class TimelinePlotter
             _lineEventType = LineEventType.MARKET_OPEN;
         }
 
-        if(AppController.instance.skipOpeningChallenge)
+        if(AppController.instance.skipOpeningChallenge && _pointIndex == DaysToPoints(Config.OPENING_CHALLENGE_DAYS))
         {
             return;
         }

@@ -342,7 +342,7 @@ public class StatUI : UIBase
 
         if (parameters.eventType == TimelineEventType.VOLITILTY)
         {
-            item.statNumber.text = parameters.slot1PercentageLabel;
+            item.statNumber.text = item == _doubleItem2 ? parameters.slot2PercentageLabel : parameters.slot1PercentageLabel;
         }
         else
         {

@@ -73,6 +73,7 @@ public class KeyFactorEventUIParameters : UIParametersBase
     public bool slot2Active;
     public string slot2ProductName;
     public ProductIconType slot2ProductIcon;
+    public string slot2PercentageLabel;
     public float slot2Percentage;
     public string slot2Symbol;
     public string slot2Label;

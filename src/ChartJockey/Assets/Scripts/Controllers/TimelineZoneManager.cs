@@ -133,6 +133,7 @@ public class TimelineZoneManager : MonoBehaviour {
 			particles.particleField = instance.GetComponent<PAParticleField>();
 			particles.defaultParticleSize = instance.GetComponent<PAParticleField>().particleSize;
 			particles.defaultParticleSpeed = instance.GetComponent<PAParticleField>().speed;
+			particles.defaultFieldSize = instance.GetComponent<PAParticleField>().fieldSize;
 			particles.active = false;
 			particles.target = null;
 
@@ -174,6 +175,7 @@ public class TimelineZoneManager : MonoBehaviour {
 
 		particles.particleField.particleSize = particles.defaultParticleSize;
 		particles.particleField.speed = particles.defaultParticleSpeed;
+		particles.particleField.fieldSize = particles.defaultFieldSize;
 		particles.holder.transform.position = new Vector3(10000, 0, 0);
 		particles.holder.SetActive(false);
 		particles.holder.transform.SetParent(__particlesHolderInactive);

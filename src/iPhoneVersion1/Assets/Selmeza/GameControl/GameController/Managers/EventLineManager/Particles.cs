@@ -7,6 +7,7 @@ public class Particles
 	public PAParticleField particleField;
 	public Vector2 defaultParticleSize;
 	public float defaultParticleSpeed;
+	public Vector3 defaultFieldSize;
 	public bool active;
 	public GameObject target;
 	public TimelineEventType type;
