@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 3's rules: what the player's data and the content sets keep across a restart and a sync.
+// The data rules: what the player's data and the content sets keep across a restart and a sync.
 public class DataTests
 {
     [Fact]

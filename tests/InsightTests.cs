@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 5, job 2: insight zones come along the timeline; a tap on one stops it and shows its insight.
+// Insight zones come along the timeline; a tap on one stops it and shows its insight.
 public class InsightTests
 {
     private static int Insights()

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 5's sound and analytics: what the game plays and sends reaches the stand-ins, which print it.
+// Sound and analytics: what the game plays and sends reaches the stand-ins, which print it.
 public class OutputTests : IDisposable
 {
     private readonly StringWriter _output = new StringWriter();

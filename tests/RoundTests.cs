@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4's jobs, from the start as a new user plays them, offline.
+// A round from Home to results and back, from the start as a new user plays it, offline.
 public class RoundTests
 {
     private static string HudText(string name)

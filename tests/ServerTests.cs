@@ -9,7 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6's jobs, from the start with the game's server stand-in running in-process on a free loopback port.
+// Content sync, leaderboard, save form, challenge codes and sharing, from the start with the game's server
+// stand-in running in-process on a free loopback port.
 public class ServerTests : IDisposable
 {
     private static readonly HttpClient __client = new HttpClient();

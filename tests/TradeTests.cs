@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5's jobs 1, 3, 4 and 5: trading, leverage, objective popups and closing, from the start as a new
+// Trading, leverage, objective popups and closing, from the start as a new
 // user plays them, offline. A seed makes a round's prices repeat.
 public class TradeTests
 {

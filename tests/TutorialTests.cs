@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5, job 6: the tutorial of a new save's first round, from the start.
+// The tutorial of a new save's first round, from the start.
 public class TutorialTests
 {
     private static readonly string[] Zones =
