@@ -43,7 +43,7 @@ public class VersionManager {
     else
     {
       Debug.Log("Load from Resources.Load");
-      TextAsset resourceData = (TextAsset) Resources.Load<TextAsset>(resourcePath);
+      TextAsset resourceData = Resources.Load<TextAsset>(resourcePath);
       jsonString = resourceData.text;
       copyDataToPersistent = true;
     }
@@ -77,7 +77,7 @@ public class VersionManager {
       "/lng_flow"
     };
     for (int i = 0; i < pathArray.Length; i++) {
-      TextAsset resourceData = (TextAsset) Resources.Load<TextAsset>(pathArray[i]);
+      TextAsset resourceData = Resources.Load<TextAsset>(pathArray[i]);
       File.WriteAllText(Application.persistentDataPath + jsonArray[i] + ".json", resourceData.text);
     }
   }

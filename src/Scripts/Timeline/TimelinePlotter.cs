@@ -659,7 +659,7 @@ public class TimelinePlotter
 
         _timelineEventDuration = MathsTools.RandomInt(minPoints, maxPoints);
 
-        int peakIndex = (int)Mathf.Round((float)_timelineEventDuration * (float)duration_percent);
+        int peakIndex = (int)Mathf.Round(_timelineEventDuration * duration_percent);
         peakIndex = Tools.ConstrainInt(peakIndex, 0, _timelineEventDuration);
 
         float targetMedPrice = _price + ScalePriceMovementWithVol(drift * _price);

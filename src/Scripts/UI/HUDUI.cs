@@ -52,7 +52,7 @@ public class HUDUI : UIBase
 		Console.LogMethod("HUDUI Start");
 		_cashText = gameObject.transform.Find("cash").GetComponent<Text>();
 		__cashVisiblePos = new Vector2(_cashText.transform.position.x, _cashText.transform.position.y);
-		__cashHiddenPos = new Vector2(_cashText.transform.position.x, (float)Screen.height + ((_cashText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
+		__cashHiddenPos = new Vector2(_cashText.transform.position.x, Screen.height + ((_cashText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
 		_cashIcon = _cashText.transform.Find("icon").GetComponent<Image>();
 
 		_historyCashText = _cashText.transform.Find("historyCashText").GetComponent<Text>();
@@ -61,11 +61,11 @@ public class HUDUI : UIBase
 
 		_priceText = gameObject.transform.Find("price").GetComponent<Text>();
 		__priceVisiblePos = new Vector2(_priceText.transform.position.x + iPhoneXOffsetX, _priceText.transform.position.y);
-		__priceHiddenPos = new Vector2((-_priceText.GetComponent<RectTransform>().rect.width * UIController.instance.canvasScaleFactor) * 0.5f, (float)Screen.height + ((_priceText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
+		__priceHiddenPos = new Vector2((-_priceText.GetComponent<RectTransform>().rect.width * UIController.instance.canvasScaleFactor) * 0.5f, Screen.height + ((_priceText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
 
 		_daysText = gameObject.transform.Find("days").GetComponent<Text>();
 		__daysVisiblePos = new Vector2(_daysText.transform.position.x - iPhoneXOffsetX, _daysText.transform.position.y);
-		__daysHiddenPos = new Vector2((float)Screen.width + ((_daysText.GetComponent<RectTransform>().rect.width * UIController.instance.canvasScaleFactor) * 0.5f), (float)Screen.height + ((_daysText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
+		__daysHiddenPos = new Vector2(Screen.width + ((_daysText.GetComponent<RectTransform>().rect.width * UIController.instance.canvasScaleFactor) * 0.5f), Screen.height + ((_daysText.GetComponent<RectTransform>().rect.height * 9) * UIController.instance.canvasScaleFactor) * 0.5f);
 		_daysIcon = _daysText.transform.Find("icon").GetComponent<Image>();
 
 		__volatility = gameObject.transform.Find("volatility").gameObject;

@@ -156,9 +156,9 @@ public class PositionUI : UIBase {
         __amountHolder.SetActive(true);
         __profitHolder.SetActive(false);
         __bonusHolder.SetActive(false);
-        __amountHolder.transform.position = (Vector3)__amountHolderVisiblePos;
-        __profitHolder.transform.position = (Vector3)__profitHolderHiddenPos;
-        __bonusHolder.transform.position = (Vector3)__bonusHolderHiddenPos;
+        __amountHolder.transform.position = __amountHolderVisiblePos;
+        __profitHolder.transform.position = __profitHolderHiddenPos;
+        __bonusHolder.transform.position = __bonusHolderHiddenPos;
     }
 
 
@@ -167,11 +167,11 @@ public class PositionUI : UIBase {
     public void TutorialSetup() {
 
         // reset
-        _upButton.transform.position = (Vector3)__upButtonHiddenPos;
-        _downButton.transform.position = (Vector3)__downButtonHiddenPos;
-        __amountHolder.transform.position = (Vector3)__amountHolderHiddenPos;
-        __profitHolder.transform.position = (Vector3)__profitHolderHiddenPos;
-        __bonusHolder.transform.position = (Vector3)__bonusHolderHiddenPos;
+        _upButton.transform.position = __upButtonHiddenPos;
+        _downButton.transform.position = __downButtonHiddenPos;
+        __amountHolder.transform.position = __amountHolderHiddenPos;
+        __profitHolder.transform.position = __profitHolderHiddenPos;
+        __bonusHolder.transform.position = __bonusHolderHiddenPos;
 
     }
 
@@ -301,15 +301,15 @@ public class PositionUI : UIBase {
         EnableCanvasInteraction();
 
         gameObject.SetActive(true);
-        _upButton.transform.position = (Vector3)__upButtonHiddenPos;
-        _downButton.transform.position = (Vector3)__downButtonHiddenPos;
+        _upButton.transform.position = __upButtonHiddenPos;
+        _downButton.transform.position = __downButtonHiddenPos;
 
         if (__amountActive) {
-            __amountHolder.transform.position = (Vector3)__amountHolderHiddenPos;
+            __amountHolder.transform.position = __amountHolderHiddenPos;
         }
         else {
-            __profitHolder.transform.position = (Vector3)__profitHolderHiddenPos;
-            __bonusHolder.transform.position = (Vector3)__bonusHolderHiddenPos;
+            __profitHolder.transform.position = __profitHolderHiddenPos;
+            __bonusHolder.transform.position = __bonusHolderHiddenPos;
         }
 
         float animTime = 0.2f;
