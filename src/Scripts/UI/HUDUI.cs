@@ -91,7 +91,7 @@ public class HUDUI : UIBase
 		ColorUtility.TryParseHtmlString("#a4c032", out _lowVolColour);
 		ColorUtility.TryParseHtmlString("#4f99c1", out _midVolColour);
 		ColorUtility.TryParseHtmlString("#f36c35", out _highVolColour);
-		ColorUtility.TryParseHtmlString("#d6002a", out _redColour);
+		ColorUtility.TryParseHtmlString(Config.SELMEZA_RED_HEX, out _redColour);
 
 		Hidden();
 	}
