@@ -641,8 +641,7 @@ public class GraphManager
 
 	private void SetYPositions()
 	{
-		float x = UnitsHandler.GetYFromPrice(_price);
-		_graphLight.SetY(x);
+		_graphLight.SetY(UnitsHandler.GetYFromPrice(_price));
 	}
 
 	private void SetXPositions(float moveRate)

@@ -215,9 +215,8 @@ public class TimelineZoneManager : MonoBehaviour {
 			if (__particlesPool[i].active && __particlesPool[i].target == eventBlock.gameObject) {
 
 				float start = __particlesPool[i].holder.GetComponent<PAParticleField>().particleSize.x;
-				float target = 1.3f;
 
-				float shrinkTime = target;
+				float shrinkTime = 1.3f;
 				iTween.ValueTo(
 					__particlesPool[i].holder, 
 					iTween.Hash("from", start,
