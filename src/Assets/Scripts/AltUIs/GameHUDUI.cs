@@ -41,16 +41,16 @@ public class GameHUDUI : UIBase
 		__settingsButton = transform.Find("button-settings").gameObject;
 
 		__overviewButtonVisiblePos = new Vector2(__overviewButton.transform.position.x, __overviewButton.transform.position.y);
-		__overviewButtonHiddenPos = new Vector2(0.0f - (__overviewButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, (float)Screen.height + (__overviewButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
+		__overviewButtonHiddenPos = new Vector2(0.0f - (__overviewButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, Screen.height + (__overviewButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
 		__makersButtonVisiblePos = new Vector2(__makersButton.transform.position.x, __makersButton.transform.position.y);
 		__mendersButtonVisiblePos = new Vector2(__mendersButton.transform.position.x, __mendersButton.transform.position.y);
 		__moversButtonVisiblePos = new Vector2(__moversButton.transform.position.x, __moversButton.transform.position.y);
 		__globeButtonVisiblePos = new Vector2(__globeButton.transform.position.x, __globeButton.transform.position.y);
-		__globeButtonHiddenPos = new Vector2((float)Screen.width + (__globeButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, (float)Screen.height + (__globeButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
+		__globeButtonHiddenPos = new Vector2(Screen.width + (__globeButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, Screen.height + (__globeButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
 		__objectivesButtonVisiblePos = new Vector2(__objectivesButton.transform.position.x, __objectivesButton.transform.position.y);
 		__objectivesButtonHiddenPos = new Vector2(0.0f - (__objectivesButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, 0.0f - (__objectivesButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
 		__settingsButtonVisiblePos = new Vector2(__settingsButton.transform.position.x, __settingsButton.transform.position.y);
-		__settingsButtonHiddenPos = new Vector2((float)Screen.width + (__settingsButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, 0.0f - (__settingsButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
+		__settingsButtonHiddenPos = new Vector2(Screen.width + (__settingsButton.GetComponent<RectTransform>().rect.width *  UIController.instance.canvasScaleFactor) * 0.5f, 0.0f - (__settingsButton.GetComponent<RectTransform>().rect.height *  UIController.instance.canvasScaleFactor) * 0.5f);
 
 		__makersDeselectedSprite = Resources.Load<Sprite>(UIData.hudMakerGraphicSelectedTexturePath);
 		__makersSelectedSprite = Resources.Load<Sprite>(UIData.hudMakerGraphicDeselectedTexturePath);

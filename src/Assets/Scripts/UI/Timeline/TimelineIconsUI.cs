@@ -109,7 +109,7 @@ public class TimelineIconsUI : UIBase
         {
             // Instantiate Object
             GameObject resource = (GameObject)Resources.Load(path);
-            GameObject obj = Instantiate(resource) as GameObject;
+            GameObject obj = Instantiate(resource);
 
             // Sets up new transform values
             obj.transform.SetParent(transform);
