@@ -58,8 +58,8 @@ public class StatUI : UIBase
     {
         if (_trackBlock != null)
         {
-            float _blockX = _trackBlock.transform.position.x - _trackBlock.GetComponent<Renderer>().bounds.size.x / 2;
-            Vector3 trackPosition = _camera.WorldToScreenPoint(new Vector3(_blockX, 0, 0));
+            float blockX = _trackBlock.transform.position.x - _trackBlock.GetComponent<Renderer>().bounds.size.x / 2;
+            Vector3 trackPosition = _camera.WorldToScreenPoint(new Vector3(blockX, 0, 0));
             Vector3 newAnchor = gameObject.transform.position;
             newAnchor.x = trackPosition.x;
             gameObject.transform.position = newAnchor;
@@ -427,11 +427,11 @@ public class StatUI : UIBase
     private void MoveCameraIfPanelHidden()
     {
         Debug.Log("_trackBlock\t:\t" + _trackBlock);
-        float _blockX = _trackBlock.transform.position.x + _trackBlock.GetComponent<Renderer>().bounds.size.x / 2;
+        float blockX = _trackBlock.transform.position.x + _trackBlock.GetComponent<Renderer>().bounds.size.x / 2;
 
-        Vector3 trackPosition = _camera.WorldToScreenPoint(new Vector3(_blockX, 0, 0));
+        Vector3 trackPosition = _camera.WorldToScreenPoint(new Vector3(blockX, 0, 0));
 
-        float screenUnit = trackPosition.x / _blockX;
+        float screenUnit = trackPosition.x / blockX;
 
         float offsetX;
         string aspect;
