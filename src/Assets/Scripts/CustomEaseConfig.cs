@@ -19,7 +19,7 @@ public class CustomRoughEase
     #region TEMP SET CONFIG VALUES
 
     _randomize = true;
-    float _template = config.strength != 0.4f ? config.strength * 0.4f : 0.4f; // 0.4 = 20% on each side
+    float _strength = config.strength != 0.4f ? config.strength * 0.4f : 0.4f; // 0.4 = 20% on each side
 
     #endregion
     while (--_pnt > -1)
@@ -31,30 +31,30 @@ public class CustomRoughEase
       float variance;
       if (_taper == "none")
       {
-        variance = _template;
+        variance = _strength;
       }
       else
       {
         if (_taper == "out")
         {
           float alpha = 1 - x;
-          variance = alpha * alpha * _template;
+          variance = alpha * alpha * _strength;
         }
         else if (_taper == "in")
         {
-          variance = x * x * _template;
+          variance = x * x * _strength;
         }
         else
         {
           if (x < .5f)
           {
             float alpha = x * 2;
-            variance = alpha * alpha * .5f * _template;
+            variance = alpha * alpha * .5f * _strength;
           }
           else
           {
             float alpha = (1 - x) * 2;
-            variance = alpha * alpha * .5f * _template;
+            variance = alpha * alpha * .5f * _strength;
           }
         }
       }
