@@ -7,12 +7,12 @@ public class CustomRoughEase
   public List<CustomEasePoint> GetEase(CustomEaseConfig config)
   {
     string _taper = config.taper; // out / in / none
-    List<CustomEasePoint> _alpha = new List<CustomEasePoint>();
+    List<CustomEasePoint> _easePoints = new List<CustomEasePoint>();
 
     float len = 0;
 
-    int p1 = config.points;
-    int _pnt = p1;
+    int pointCount = config.points;
+    int _pnt = pointCount;
     bool _randomize = config.randomize;
     bool _clamp = config.clamp;
 
@@ -24,7 +24,7 @@ public class CustomRoughEase
     #endregion
     while (--_pnt > -1)
     {
-      float x = 1 / (float)p1 * _pnt;
+      float x = 1 / (float)pointCount * _pnt;
       float y = x;
 
       // Figure out the point, factoring in the taper, if there is one.
@@ -80,13 +80,13 @@ public class CustomRoughEase
 
       CustomEasePoint pnt = new CustomEasePoint(x, y);
 
-      _alpha.Add(pnt);
+      _easePoints.Add(pnt);
       len += 1f;
     }
 
-    _alpha.Reverse();
+    _easePoints.Reverse();
 
-    return _alpha;
+    return _easePoints;
   }
 }
 
