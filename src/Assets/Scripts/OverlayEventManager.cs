@@ -87,7 +87,7 @@ public class OverlayEventManager
 		}
 
 		string productName = string.Empty;
-		float percentage = (float)0f;
+		float percentage = 0f;
 		string label = string.Empty;
 		ProductIconType productIcon = ProductIconType.SUPPLY;
 
