@@ -7,54 +7,54 @@ public class CustomRoughEase
   public List<CustomEasePoint> GetEase(CustomEaseConfig config)
   {
     string _taper = config.taper; // out / in / none
-    List<CustomEasePoint> _alpha = new List<CustomEasePoint>();
+    List<CustomEasePoint> _easePoints = new List<CustomEasePoint>();
 
     float len = 0;
 
-    int p1 = config.points;
-    int _pnt = p1;
+    int pointCount = config.points;
+    int _pnt = pointCount;
     bool _randomize = config.randomize;
     bool _clamp = config.clamp;
 
     #region TEMP SET CONFIG VALUES
 
     _randomize = true;
-    float _template = config.strength != 0.4f ? config.strength * 0.4f : 0.4f; // 0.4 = 20% on each side
+    float _strength = config.strength != 0.4f ? config.strength * 0.4f : 0.4f; // 0.4 = 20% on each side
 
     #endregion
     while (--_pnt > -1)
     {
-      float x = 1 / (float)p1 * _pnt;
+      float x = 1 / (float)pointCount * _pnt;
       float y = x;
 
       // Figure out the point, factoring in the taper, if there is one.
       float variance;
       if (_taper == "none")
       {
-        variance = _template;
+        variance = _strength;
       }
       else
       {
         if (_taper == "out")
         {
           float alpha = 1 - x;
-          variance = alpha * alpha * _template;
+          variance = alpha * alpha * _strength;
         }
         else if (_taper == "in")
         {
-          variance = x * x * _template;
+          variance = x * x * _strength;
         }
         else
         {
           if (x < .5f)
           {
             float alpha = x * 2;
-            variance = alpha * alpha * .5f * _template;
+            variance = alpha * alpha * .5f * _strength;
           }
           else
           {
             float alpha = (1 - x) * 2;
-            variance = alpha * alpha * .5f * _template;
+            variance = alpha * alpha * .5f * _strength;
           }
         }
       }
@@ -80,13 +80,13 @@ public class CustomRoughEase
 
       CustomEasePoint pnt = new CustomEasePoint(x, y);
 
-      _alpha.Add(pnt);
+      _easePoints.Add(pnt);
       len += 1f;
     }
 
-    _alpha.Reverse();
+    _easePoints.Reverse();
 
-    return _alpha;
+    return _easePoints;
   }
 }
 
