@@ -255,10 +255,10 @@ public class AudioController : MonoBehaviour
 	Hashtable SetUpMusicAudioClips() {
 		__musicAudioClips = new Hashtable();
 		string
-			s1 = "Audios/Music/";
+			folder = "Audios/Music/";
 		__musicAudioClips[__musicAudioClips.Count] = new MusicAudioClip(
 			MusicAudio.MENU,
-			s1 + "pad_menu",
+			folder + "pad_menu",
 			__musicAudioSource1,
 			__musicPlay,
 			__musicVolume * 1.0f,
@@ -266,7 +266,7 @@ public class AudioController : MonoBehaviour
 		);
 		__musicAudioClips[__musicAudioClips.Count] = new MusicAudioClip(
 			MusicAudio.GAME_LOOP,
-			s1 + "pad_in_game_loop",
+			folder + "pad_in_game_loop",
 			__musicAudioSource2,
 			__musicPlay,
 			__musicVolume * 0.2f,
@@ -274,7 +274,7 @@ public class AudioController : MonoBehaviour
 		);
         __musicAudioClips[__musicAudioClips.Count] = new MusicAudioClip(
             MusicAudio.HIGH_VOLATILITY,
-            s1 + "pad_high_volatility_loop",
+            folder + "pad_high_volatility_loop",
             __musicAudioSource1,
             __musicPlay,
             __musicVolume * 0.35f,
@@ -282,7 +282,7 @@ public class AudioController : MonoBehaviour
         );
         __musicAudioClips[__musicAudioClips.Count] = new MusicAudioClip(
             MusicAudio.RESULTS,
-            s1 + "pad_results",
+            folder + "pad_results",
             __musicAudioSource1,
             __musicPlay,
             __musicVolume * 1.0f,
@@ -290,7 +290,7 @@ public class AudioController : MonoBehaviour
         );
 		__musicAudioClips[__musicAudioClips.Count] = new MusicAudioClip(
 			MusicAudio.LEADERBOARD,
-            s1 + "pad_leaderboard",
+            folder + "pad_leaderboard",
 			__musicAudioSource1,
 			__musicPlay,
             __musicVolume * 1.0f,
@@ -307,10 +307,10 @@ public class AudioController : MonoBehaviour
 	Hashtable SetUpSoundAudioClips() {
 		__soundAudioClips = new Hashtable();
 		string
-			s1 = "Audios/Sound/";
+			folder = "Audios/Sound/";
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.BONUS_DOWN,
-            s1 + SoundAudio.BONUS_DOWN.ToString().ToLower(),
+            folder + SoundAudio.BONUS_DOWN.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 0.4f,
@@ -318,7 +318,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.BONUS_FULL,
-            s1 + SoundAudio.BONUS_FULL.ToString().ToLower(),
+            folder + SoundAudio.BONUS_FULL.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -326,7 +326,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.BONUS_MODE,
-            s1 + SoundAudio.BONUS_MODE.ToString().ToLower(),
+            folder + SoundAudio.BONUS_MODE.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -334,7 +334,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.BONUS_UP,
-            s1 + SoundAudio.BONUS_UP.ToString().ToLower(),
+            folder + SoundAudio.BONUS_UP.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 0.4f,
@@ -342,7 +342,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.CHALLENGE_CODE_RETURNED,
-            s1 + SoundAudio.CHALLENGE_CODE_RETURNED.ToString().ToLower(),
+            folder + SoundAudio.CHALLENGE_CODE_RETURNED.ToString().ToLower(),
 			__soundAudioSource2,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -351,7 +351,7 @@ public class AudioController : MonoBehaviour
 
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.CHALLENGE_LOSS,
-            s1 + SoundAudio.CHALLENGE_LOSS.ToString().ToLower(),
+            folder + SoundAudio.CHALLENGE_LOSS.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -359,7 +359,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.CHALLENGE_START,
-            s1 + SoundAudio.CHALLENGE_START.ToString().ToLower(),
+            folder + SoundAudio.CHALLENGE_START.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -367,7 +367,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.CHALLENGE_WIN,
-            s1 + SoundAudio.CHALLENGE_WIN.ToString().ToLower(),
+            folder + SoundAudio.CHALLENGE_WIN.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -375,7 +375,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.ENDGAME_COUNTDOWN,
-            s1 + SoundAudio.ENDGAME_COUNTDOWN.ToString().ToLower(),
+            folder + SoundAudio.ENDGAME_COUNTDOWN.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -383,7 +383,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.ENDGAME_WARNING,
-            s1 + SoundAudio.ENDGAME_WARNING.ToString().ToLower(),
+            folder + SoundAudio.ENDGAME_WARNING.ToString().ToLower(),
 			__soundAudioSource3,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -391,7 +391,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.EVENT_COMING_SOON,
-            s1 + SoundAudio.EVENT_COMING_SOON.ToString().ToLower(),
+            folder + SoundAudio.EVENT_COMING_SOON.ToString().ToLower(),
 			__soundAudioSource4,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -399,7 +399,7 @@ public class AudioController : MonoBehaviour
 		);
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.FLOW_EVENT_FLY_IN,
-            s1 + SoundAudio.FLOW_EVENT_FLY_IN.ToString().ToLower(),
+            folder + SoundAudio.FLOW_EVENT_FLY_IN.ToString().ToLower(),
 			__soundAudioSource2,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -407,7 +407,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.FLOW_EVENT_FLY_OUT,
-            s1 + SoundAudio.FLOW_EVENT_FLY_OUT.ToString().ToLower(),
+            folder + SoundAudio.FLOW_EVENT_FLY_OUT.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -415,7 +415,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_01,
-            s1 + SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_01.ToString().ToLower(),
+            folder + SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_01.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -423,7 +423,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_02,
-            s1 + SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_02.ToString().ToLower(),
+            folder + SoundAudio.HIGH_VOLATILITY_PERIOD_WARNING_02.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -431,7 +431,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.HIGH_VOLATILITY_PERIOD,
-            s1 + SoundAudio.HIGH_VOLATILITY_PERIOD.ToString().ToLower(),
+            folder + SoundAudio.HIGH_VOLATILITY_PERIOD.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -439,7 +439,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.INSIGHTS_VIEWED_COUNT_UP_END,
-            s1 + SoundAudio.INSIGHTS_VIEWED_COUNT_UP_END.ToString().ToLower(),
+            folder + SoundAudio.INSIGHTS_VIEWED_COUNT_UP_END.ToString().ToLower(),
 			__soundAudioSource2,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -447,7 +447,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.INSIGHTS_VIEWED_COUNT_UP,
-            s1 + SoundAudio.INSIGHTS_VIEWED_COUNT_UP.ToString().ToLower(),
+            folder + SoundAudio.INSIGHTS_VIEWED_COUNT_UP.ToString().ToLower(),
 			__soundAudioSource3,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -455,7 +455,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_SIDEBAR_ENTRY,
-            s1 + SoundAudio.MAP_SIDEBAR_ENTRY.ToString().ToLower(),
+            folder + SoundAudio.MAP_SIDEBAR_ENTRY.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -463,7 +463,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_SONAR,
-            s1 + SoundAudio.MAP_SONAR.ToString().ToLower(),
+            folder + SoundAudio.MAP_SONAR.ToString().ToLower(),
 			__soundAudioSource2,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -471,7 +471,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_TEXT_POPUP_01,
-            s1 + SoundAudio.MAP_TEXT_POPUP_01.ToString().ToLower(),
+            folder + SoundAudio.MAP_TEXT_POPUP_01.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -479,7 +479,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_TEXT_POPUP_02,
-            s1 + SoundAudio.MAP_TEXT_POPUP_02.ToString().ToLower(),
+            folder + SoundAudio.MAP_TEXT_POPUP_02.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -487,7 +487,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_TEXT_POPUP_03,
-            s1 + SoundAudio.MAP_TEXT_POPUP_03.ToString().ToLower(),
+            folder + SoundAudio.MAP_TEXT_POPUP_03.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -495,7 +495,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MAP_TRADE_BUTTON,
-            s1 + SoundAudio.MAP_TRADE_BUTTON.ToString().ToLower(),
+            folder + SoundAudio.MAP_TRADE_BUTTON.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -503,7 +503,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MONEY_COUNT_DOWN,
-            s1 + SoundAudio.MONEY_COUNT_DOWN.ToString().ToLower(),
+            folder + SoundAudio.MONEY_COUNT_DOWN.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -511,7 +511,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.MONEY_COUNT_UP,
-            s1 + SoundAudio.MONEY_COUNT_UP.ToString().ToLower(),
+            folder + SoundAudio.MONEY_COUNT_UP.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -519,7 +519,7 @@ public class AudioController : MonoBehaviour
 		);
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.NEGATIVE_MONEY_WARNING,
-            s1 + SoundAudio.NEGATIVE_MONEY_WARNING.ToString().ToLower(),
+            folder + SoundAudio.NEGATIVE_MONEY_WARNING.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -527,7 +527,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.NEW_HIGHSCORE,
-            s1 + SoundAudio.NEW_HIGHSCORE.ToString().ToLower(),
+            folder + SoundAudio.NEW_HIGHSCORE.ToString().ToLower(),
 			__soundAudioSource3,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -535,7 +535,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.REPLAY_BUTTON,
-            s1 + SoundAudio.REPLAY_BUTTON.ToString().ToLower(),
+            folder + SoundAudio.REPLAY_BUTTON.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -543,7 +543,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
            SoundAudio.SELECT_VALUE_BUTTON,
-           s1 + SoundAudio.SELECT_VALUE_BUTTON.ToString().ToLower(),
+           folder + SoundAudio.SELECT_VALUE_BUTTON.ToString().ToLower(),
            __soundAudioSource1,
            __soundPlay,
            __soundVolume * 1.0f,
@@ -551,7 +551,7 @@ public class AudioController : MonoBehaviour
        );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SELL_LOSS_BIG,
-            s1 + SoundAudio.SELL_LOSS_BIG.ToString().ToLower(),
+            folder + SoundAudio.SELL_LOSS_BIG.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -559,7 +559,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SELL_LOSS_BIGGEST,
-            s1 + SoundAudio.SELL_LOSS_BIGGEST.ToString().ToLower(),
+            folder + SoundAudio.SELL_LOSS_BIGGEST.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -567,7 +567,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SELL_LOSS_BUTTON,
-            s1 + SoundAudio.SELL_LOSS_BUTTON.ToString().ToLower(),
+            folder + SoundAudio.SELL_LOSS_BUTTON.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -575,7 +575,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SELL_PROFIT_BIG,
-            s1 + SoundAudio.SELL_PROFIT_BIG.ToString().ToLower(),
+            folder + SoundAudio.SELL_PROFIT_BIG.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -583,7 +583,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SELL_PROFIT_BUTTON,
-            s1 + SoundAudio.SELL_PROFIT_BUTTON.ToString().ToLower(),
+            folder + SoundAudio.SELL_PROFIT_BUTTON.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -591,7 +591,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.SKILLED_TRADE,
-            s1 + SoundAudio.SKILLED_TRADE.ToString().ToLower(),
+            folder + SoundAudio.SKILLED_TRADE.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -599,7 +599,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIME_EVENT_TRANSITION_IN,
-            s1 + SoundAudio.TIME_EVENT_TRANSITION_IN.ToString().ToLower(),
+            folder + SoundAudio.TIME_EVENT_TRANSITION_IN.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -607,7 +607,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_CLEAR_POPUP,
-            s1 + SoundAudio.TIMELINE_CLEAR_POPUP.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_CLEAR_POPUP.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -615,7 +615,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_INSIGHT_ACTIVATED,
-            s1 + SoundAudio.TIMELINE_INSIGHT_ACTIVATED.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_INSIGHT_ACTIVATED.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 0.6f,
@@ -623,7 +623,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_INSIGHT_INFO_POPUP,
-            s1 + SoundAudio.TIMELINE_INSIGHT_INFO_POPUP.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_INSIGHT_INFO_POPUP.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -631,7 +631,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_INSIGHT_POPUP_CONTINUE,
-            s1 + SoundAudio.TIMELINE_INSIGHT_POPUP_CONTINUE.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_INSIGHT_POPUP_CONTINUE.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -639,7 +639,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_NUMBER_POPUP_01,
-            s1 + SoundAudio.TIMELINE_NUMBER_POPUP_01.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_NUMBER_POPUP_01.ToString().ToLower(),
 			__soundAudioSource4,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -647,7 +647,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_NUMBER_POPUP_02,
-            s1 + SoundAudio.TIMELINE_NUMBER_POPUP_02.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_NUMBER_POPUP_02.ToString().ToLower(),
 			__soundAudioSource2,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -655,7 +655,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_SYMBOL_LARGE,
-            s1 + SoundAudio.TIMELINE_SYMBOL_LARGE.ToString().ToLower(),
+            folder + SoundAudio.TIMELINE_SYMBOL_LARGE.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
             __soundVolume * 1.0f,
@@ -663,7 +663,7 @@ public class AudioController : MonoBehaviour
         );
         __soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TIMELINE_SYMBOL_SMALL,
-			s1 + SoundAudio.TIMELINE_SYMBOL_SMALL.ToString().ToLower(),
+			folder + SoundAudio.TIMELINE_SYMBOL_SMALL.ToString().ToLower(),
 			__soundAudioSource5,
 			__soundPlay,
 			__soundVolume * 1.0f,
@@ -671,7 +671,7 @@ public class AudioController : MonoBehaviour
 		);
 		__soundAudioClips[__soundAudioClips.Count] = new SoundAudioClip(
 			SoundAudio.TRANSITION_RESULTS_PANEL_IN,
-            s1 + SoundAudio.TRANSITION_RESULTS_PANEL_IN.ToString().ToLower(),
+            folder + SoundAudio.TRANSITION_RESULTS_PANEL_IN.ToString().ToLower(),
 			__soundAudioSource1,
 			__soundPlay,
 			__soundVolume * 1.0f,
@@ -689,10 +689,10 @@ public class AudioController : MonoBehaviour
     {
         __uiAudioClips = new Hashtable();
         string
-            s1 = "Audios/UI/";
+            folder = "Audios/UI/";
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_CONTINUE_BUTTON,
-            s1 + UIAudio.UI_CONTINUE_BUTTON.ToString().ToLower(),
+            folder + UIAudio.UI_CONTINUE_BUTTON.ToString().ToLower(),
             __uiAudioSource2,
             __soundPlay,
             __soundVolume * .1f,
@@ -700,7 +700,7 @@ public class AudioController : MonoBehaviour
         );
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_FALL_BUTTON,
-            s1 + UIAudio.UI_FALL_BUTTON.ToString().ToLower(),
+            folder + UIAudio.UI_FALL_BUTTON.ToString().ToLower(),
             __uiAudioSource1,
             __soundPlay,
             __soundVolume * .1f,
@@ -708,7 +708,7 @@ public class AudioController : MonoBehaviour
         );
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_RISE_BUTTON,
-            s1 + UIAudio.UI_RISE_BUTTON.ToString().ToLower(),
+            folder + UIAudio.UI_RISE_BUTTON.ToString().ToLower(),
             __uiAudioSource1,
             __soundPlay,
             __soundVolume * .1f,
@@ -716,7 +716,7 @@ public class AudioController : MonoBehaviour
         );
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_TIMELINE_SCROLL_TO_START,
-            s1 + UIAudio.UI_TIMELINE_SCROLL_TO_START.ToString().ToLower(),
+            folder + UIAudio.UI_TIMELINE_SCROLL_TO_START.ToString().ToLower(),
             __uiAudioSource1,
             __soundPlay,
             __soundVolume * .5f,
@@ -724,7 +724,7 @@ public class AudioController : MonoBehaviour
         );
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_TIMELINE_SCROLL,
-            s1 + UIAudio.UI_TIMELINE_SCROLL.ToString().ToLower(),
+            folder + UIAudio.UI_TIMELINE_SCROLL.ToString().ToLower(),
             __uiAudioSource1,
             __soundPlay,
             __soundVolume * .5f,
@@ -732,7 +732,7 @@ public class AudioController : MonoBehaviour
         );
         __uiAudioClips[__uiAudioClips.Count] = new UIAudioClip(
             UIAudio.UI_TRADE_VALUE_SELECT,
-            s1 + UIAudio.UI_TRADE_VALUE_SELECT.ToString().ToLower(),
+            folder + UIAudio.UI_TRADE_VALUE_SELECT.ToString().ToLower(),
             __uiAudioSource1,
             __soundPlay,
             __soundVolume * .1f,
