@@ -72,7 +72,6 @@ public static class Tools {
 	}
 
 	public static string CompressedNumber (float number, int roundTo = 2) {
-		float num = number;
 		string returnString;
 		string stringType = "n2";
 
@@ -82,12 +81,12 @@ public static class Tools {
 			stringType = "n0";
 		}
 
-		if(num >= 1000000 || num <= -1000000) {
-			returnString = ((num/1000f)/1000f).ToString(stringType)+"m";
-		} else if(num >= 1000 || num <= -1000) {
-			returnString = (num/1000f).ToString(stringType)+"k";
+		if(number >= 1000000 || number <= -1000000) {
+			returnString = ((number/1000f)/1000f).ToString(stringType)+"m";
+		} else if(number >= 1000 || number <= -1000) {
+			returnString = (number/1000f).ToString(stringType)+"k";
 		} else {
-			returnString = num.ToString(stringType);
+			returnString = number.ToString(stringType);
 		}
 
 		return returnString;
