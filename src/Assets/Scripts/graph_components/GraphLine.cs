@@ -29,7 +29,7 @@ public class GraphLine : ObjectBase
     _maxRangeValueTweener = new ValueTweener();
     _maxRangeValueTweener.SetValue(62f);
     SetLineRenderer();
-    ColorUtility.TryParseHtmlString("#d6002a", out _highVolColor);
+    ColorUtility.TryParseHtmlString(Config.SELMEZA_RED_HEX, out _highVolColor);
   }
 
   #region command
