@@ -53,7 +53,7 @@ public sealed class AppController : MonoBehaviour {
     private PAParticleField __bgroundParticles;
 
 	private void Awake() {
-        Console.LogClass("AppController", null, null, 0);
+        Console.LogClass("AppController");
         Application.targetFrameRate = TARGET_FRAMERATE;
         AnimationHandler.SetGameobject(this.gameObject);
         IconHandler.Init();
@@ -69,7 +69,7 @@ public sealed class AppController : MonoBehaviour {
 	}
 
     private void Start() {
-        Console.LogMethod("AppController Start", null, null);
+        Console.LogMethod("AppController Start");
         AppDataHandler.CheckPreviousSessionData();
 		iTween.MoveTo(this.gameObject, iTween.Hash("time", CHANGE_SCENE_DELAY_TIME, "oncomplete",
         (System.Action<System.Object>)((newVal) => {
@@ -185,14 +185,14 @@ public sealed class AppController : MonoBehaviour {
     }
 
     private void EnterScene() {
-        Console.LogMethod("AppController EnterScene", null, null);
+        Console.LogMethod("AppController EnterScene");
         __sceneCamera = __currentSceneController.sceneCamera;
         UpdateGameState(GameState.STARTING);
         InputHandler.SetAllowAppInteraction(true);
     }
 
     private void ExitScene(AppState nextScene) {
-        Console.LogMethod("AppController ExitScene", __currentGameState, null);
+        Console.LogMethod("AppController ExitScene", __currentGameState);
         DisableSceneInteraction();
         UpdateGameState(GameState.COMPLETE);
         __appUpdateCoroutine.Pause();
@@ -211,7 +211,7 @@ public sealed class AppController : MonoBehaviour {
 
     //SCENE HANDLING
     public void ScenesLoaded() {
-        Console.LogMethod("AppController ScenesLoaded", null, null);
+        Console.LogMethod("AppController ScenesLoaded");
         GameObject gameScene = SceneLoader.GetScene(AppState.GAME);
         __gameController = gameScene.AddComponent<GameController>();
         GameObject globeScene = SceneLoader.GetScene(AppState.GLOBE);
@@ -278,7 +278,7 @@ public sealed class AppController : MonoBehaviour {
     }
 
     public void SceneTransitionComplete() {
-        Console.LogMethod("SceneTransitionComplete\t:\t" + __currentAppState, null, null);
+        Console.LogMethod("SceneTransitionComplete\t:\t" + __currentAppState);
         if (__currentAppState == AppState.CHANGING_SCENE) {
             iTween.MoveTo(this.gameObject, iTween.Hash("time", CHANGE_SCENE_DELAY_TIME, "oncomplete",
             (System.Action<System.Object>)((newVal) => {
@@ -290,7 +290,7 @@ public sealed class AppController : MonoBehaviour {
     }
 
     public void StartScene() {
-        Console.LogMethod("AppController StartScene", __currentAppState, null);
+        Console.LogMethod("AppController StartScene", __currentAppState);
         __appUpdateCoroutine.Resume();
         if (SceneLoader.currentScene) {
             iTween.Resume(SceneLoader.currentScene, true);
@@ -312,7 +312,7 @@ public sealed class AppController : MonoBehaviour {
     }
 
     public void TogglePause() {
-        Console.LogMethod("AppController TogglePause", __currentGameState, null);
+        Console.LogMethod("AppController TogglePause", __currentGameState);
         bool pause = false;
         if (__currentGameState != GameState.PAUSED) {
             pause = true;
@@ -414,7 +414,7 @@ public sealed class AppController : MonoBehaviour {
     }
 
     private void ScenesSetup() {
-        Console.LogMethod("AppController ScenesSetup / AppStart", null, null);
+        Console.LogMethod("AppController ScenesSetup / AppStart");
         AnalyticsHandler.AppStart();
         __appUpdateCoroutine = this.StartSafeCoroutine(AppUpdate());
         __appUpdateCoroutine.Pause();
@@ -427,7 +427,7 @@ public sealed class AppController : MonoBehaviour {
     }
 
     private void ChangeScene() {
-        Console.LogMethod("AppController ChangeScene", __nextAppState, null);
+        Console.LogMethod("AppController ChangeScene", __nextAppState);
         if (SceneLoader.currentScene) {
             SceneLoader.currentScene.SetActive(false);
         }

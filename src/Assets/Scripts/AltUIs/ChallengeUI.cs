@@ -37,7 +37,7 @@ public class ChallengeUI : UIBase
 
 	protected override void Start()
 	{
-		Console.LogMethod("ChallengeUI Start", null, null, 0);
+		Console.LogMethod("ChallengeUI Start");
 		
 		_bg = transform.Find("bg").GetComponent<Image>();
 		_popupBG = transform.Find("popupBG").GetComponent<Image>();

@@ -30,7 +30,7 @@ public class GameHUDUI : UIBase
 
 	protected override void Start()
 	{
-		Console.LogMethod("GameHUDUI Start", null, null, 0);
+		Console.LogMethod("GameHUDUI Start");
 
 		__overviewButton = transform.Find("button-overview").gameObject;
 		__makersButton = transform.Find("button-makers").gameObject;
@@ -125,7 +125,7 @@ public class GameHUDUI : UIBase
 	
 	public void ButtonPress(GameObject button)
 	{
-		Console.LogMethod("ButtonPress\t", button.name, null, 0);			
+		Console.LogMethod("ButtonPress\t", button.name);			
 
 		if (InputHandler.allowUIInteraction == false) return;
 		

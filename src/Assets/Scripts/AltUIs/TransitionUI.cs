@@ -5,7 +5,7 @@ public class TransitionUI : UIBase
 {
 	protected override void Start()
 	{
-		Console.LogMethod("TransitionUI Start", null, null, 0);
+		Console.LogMethod("TransitionUI Start");
 	}
 	
 	public void Show(bool transitionIn, bool instant = false, bool delay = false)

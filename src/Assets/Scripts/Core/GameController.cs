@@ -75,7 +75,7 @@ public sealed class GameController : SceneControllerBase
 
 	protected override void Awake()
 	{
-		Console.LogClass("GameController", null, null);
+		Console.LogClass("GameController");
 
 		instance = this;
 

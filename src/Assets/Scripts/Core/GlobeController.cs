@@ -6,7 +6,7 @@ public sealed class GlobeController : SceneControllerBase
 {
 	protected override void Awake()
 	{
-		Console.LogClass("GlobeController", null, null);
+		Console.LogClass("GlobeController");
 		__appState = AppState.GLOBE;
 		base.Awake();
 	}
